@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class sonido : MonoBehaviour
+{
+    public Sprite mute;
+    public Sprite unmute;
+    public Image imagenaudio;
+
+    /// <summary>
+    /// Static toggle read elsewhere; it is set back to true whenever this component starts, so mute
+    /// does not carry over scenes.
+    /// </summary>
+    public static bool volumen;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        volumen = true;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Flips the mute state; the icon shown is the action opposite to the new state.
+    /// </summary>
+    public void Activarsonido()
+    {
+        if (volumen)
+        {
+            imagenaudio.sprite = mute;
+            volumen = false;
+        }
+        else
+        {
+            imagenaudio.sprite = unmute;
+            volumen = true;
+        }
+    }
+}
