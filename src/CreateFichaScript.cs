@@ -182,8 +182,8 @@ public class CreateFichaScript : MonoBehaviour
                                             BaseFont.IDENTITY_H,
                                             BaseFont.EMBEDDED);
 
-            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.BLACK);
-            Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.BLACK);
+            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.Black);
+            Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.Black);
 
 
             cuantasVeces = 12;
@@ -195,12 +195,12 @@ public class CreateFichaScript : MonoBehaviour
                 {
                     textValue = textValue.Remove(29);
                 }
-                fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
 
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "01.png";
 
-                fontAux2 = new Font(bfAux3, 34, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux3, 34, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(textValue + "\n", fontAux2));
                 cuantasVeces = 12;
 
@@ -210,7 +210,7 @@ public class CreateFichaScript : MonoBehaviour
                    
                     bfAux = BaseFont.CreateFont(fontPath, BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
 
-                    Font fontAuxx = new Font(bfAux, 34, Font.NORMAL, BaseColor.BLACK);
+                    Font fontAuxx = new Font(bfAux, 34, Font.NORMAL, BaseColor.Black);
                     for (int i = 1; i < cuantasVeces; i++)
                     {
                         document.Add(new Phrase(textValue + "\n", fontAuxx));
@@ -247,13 +247,13 @@ public class CreateFichaScript : MonoBehaviour
 
                 }
 
-                fontAux2 = new Font(bfAux2, 50, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 50, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
 
 
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "02.png";
 
-                fontAux2 = new Font(bfAux3, 50, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux3, 50, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(textValue + "\n", fontAux2));
                 cuantasVeces = 9;
 
@@ -263,7 +263,7 @@ public class CreateFichaScript : MonoBehaviour
                     
                     bfAux = BaseFont.CreateFont(fontPath, BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
 
-                    Font fontAuxx = new Font(bfAux, 50, Font.NORMAL, BaseColor.BLACK);
+                    Font fontAuxx = new Font(bfAux, 50, Font.NORMAL, BaseColor.Black);
                     for (int i = 1; i < cuantasVeces; i++)
                     {
                         document.Add(new Phrase(textValue + "\n", fontAuxx));
@@ -300,12 +300,12 @@ public class CreateFichaScript : MonoBehaviour
 
                 }
 
-                fontAux2 = new Font(bfAux2, 60, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 60, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
 
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "03.png";
 
-                fontAux2 = new Font(bfAux3, 60, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux3, 60, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(textValue + "\n", fontAux2));
                 cuantasVeces = 7;
 
@@ -315,7 +315,7 @@ public class CreateFichaScript : MonoBehaviour
                     
                     bfAux = BaseFont.CreateFont(fontPath, BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
 
-                    Font fontAuxx = new Font(bfAux, 60, Font.NORMAL, BaseColor.BLACK);
+                    Font fontAuxx = new Font(bfAux, 60, Font.NORMAL, BaseColor.Black);
                     for (int i = 1; i < cuantasVeces; i++)
                     {
                         document.Add(new Phrase(textValue + "\n", fontAuxx));
@@ -340,9 +340,9 @@ public class CreateFichaScript : MonoBehaviour
 
             bfAux = BaseFont.CreateFont(fontPath, BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
 
-            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.BLACK);
+            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.Black);
 
-            Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.BLACK);
+            Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.Black);
 
 
             cuantasVeces = 12;
@@ -350,12 +350,12 @@ public class CreateFichaScript : MonoBehaviour
             {
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "01.png";
 
-                fontAux2 = new Font(bfAux2, 20, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 20, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
-                fontAux2 = new Font(bfAux, 20, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux, 20, Font.NORMAL, BaseColor.Black);
 
                 Phrase aux = new Phrase(textValue + "\n", fontAux2);
-                aux.SetLeading(41, 1.5f);
+                aux.Leading = 41 + 1.5f * fontAux2.Size;
 
                 document.Add(aux);
 
@@ -391,11 +391,11 @@ public class CreateFichaScript : MonoBehaviour
 
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "02.png";
 
-                fontAux2 = new Font(bfAux2, 28, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 28, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
-                fontAux2 = new Font(bfAux, 28, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux, 28, Font.NORMAL, BaseColor.Black);
                 Phrase aux2 = new Phrase(textValue + "\n", fontAux2);
-                aux2.SetLeading(41, 2.34f);
+                aux2.Leading = 41 + 2.34f * fontAux2.Size;
                 document.Add(aux2);
 
 
@@ -430,11 +430,11 @@ public class CreateFichaScript : MonoBehaviour
 
                 imgPath = prePath + "/HerramientaCaligrafia/" + medioImg + "03.png";
 
-                fontAux2 = new Font(bfAux2, 38, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux2, 38, Font.NORMAL, BaseColor.Black);
                 document.Add(new Phrase(titleValue + "\n", fontAux2));
-                fontAux2 = new Font(bfAux, 38, Font.NORMAL, BaseColor.BLACK);
+                fontAux2 = new Font(bfAux, 38, Font.NORMAL, BaseColor.Black);
                 Phrase aux2 = new Phrase(textValue + "\n", fontAux2);
-                aux2.SetLeading(41, 2.15f);
+                aux2.Leading = 41 + 2.15f * fontAux2.Size;
                 document.Add(aux2);
 
 

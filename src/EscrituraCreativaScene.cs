@@ -419,12 +419,12 @@ public class EscrituraCreativaScene : MonoBehaviour
         iTextSharp.text.Image img1 = iTextSharp.text.Image.GetInstance("file://" + Application.persistentDataPath+"/foto1.png");
         // Each capture is scaled to fit its box keeping its aspect ratio, then placed at fixed
         // page coordinates measured from the bottom-left.
-        img1.ScaleToFit(new iTextSharp.text.Rectangle(0, 0, 400, 191.333333F));
+        img1.ScaleToFit(400, 191.333333F);
         img1.SetAbsolutePosition(100F, 600F);
         doc.Add(img1);
 
         iTextSharp.text.Image img2 = iTextSharp.text.Image.GetInstance("file://" + Application.persistentDataPath+"/foto2.png");
-        img2.ScaleToFit(new iTextSharp.text.Rectangle(0, 0,540, 72));
+        img2.ScaleToFit(540, 72);
         img2.SetAbsolutePosition(20F, 500F);
         doc.Add(img2);
         

@@ -408,7 +408,7 @@ public class TarjetasImagenesScript : MonoBehaviour
 
                     //Dibuja las imagenes
                     Image image = Image.GetInstance("file://" + Application.streamingAssetsPath + "/HerramientaCaligrafia/tarjeta_imprimir_2.png");
-                    image.ScaleToFit(new Rectangle(0, 0, 364, 259));
+                    image.ScaleToFit(364, 259);
                     // Columns are 390 points apart and rows 270; j = 0 is the upper row.
                     image.SetAbsolutePosition(margin + (i * 390), 310 - (j * 270));
                     paragraph.Add(image);
@@ -454,7 +454,7 @@ public class TarjetasImagenesScript : MonoBehaviour
 
                     // Carga la fuente y el texto
                     PdfContentByte cb = writer.DirectContent;
-                    Font font = FontFactory.GetFont("Arial", 45, BaseColor.BLACK);
+                    Font font = FontFactory.GetFont("Arial", 45, BaseColor.Black);
                     ColumnText column = new ColumnText(cb);
                     Phrase phrase = new Phrase(iP.nombre, font);
                     // The column is placed from fixed offsets per column and row, not from the
@@ -523,7 +523,7 @@ public class TarjetasImagenesScript : MonoBehaviour
 
                     //Dibuja las imagenes
                     Image image = Image.GetInstance("file://" + Application.streamingAssetsPath + "/HerramientaCaligrafia/tarjeta_imprimir_2.png");
-                    image.ScaleToFit(new Rectangle(0, 0, 364, 259));
+                    image.ScaleToFit(364, 259);
                     image.SetAbsolutePosition(margin + (i * 390), 310 - (j * 270));
                     paragraph.Add(image);
 
@@ -562,7 +562,7 @@ public class TarjetasImagenesScript : MonoBehaviour
 
                     // Carga la fuente y el texto
                     PdfContentByte cb = writer.DirectContent;
-                    Font font = FontFactory.GetFont("Arial", 40, BaseColor.BLACK);
+                    Font font = FontFactory.GetFont("Arial", 40, BaseColor.Black);
 
                     // One column per character; a name with no characters gives a table of zero
                     // columns.

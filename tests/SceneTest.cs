@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// The tests' host: each test starts the engine stand-in afresh, with its own
+// persistentDataPath and GameState, and builds its scene's objects as the scene holds them.
+public abstract class SceneTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "lectura-test-" + Guid.NewGuid().ToString("N"));
+
+    protected SceneTest()
+    {
+        Engine.Reset();
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        GameState.Instance = new GameState();
+    }
+
+    public virtual void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+
+    protected static GameObject Obj(string name, GameObject parent = null)
+    {
+        GameObject g = new GameObject(name);
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        return g;
+    }
+
+    protected static T Add<T>(string name, GameObject parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
+}
