@@ -8,10 +8,10 @@ public class sonido : MonoBehaviour
     public Image imagenaudio;
 
     /// <summary>
-    /// Static toggle read elsewhere; it is set back to true whenever this component starts, so mute
-    /// does not carry over scenes.
+    /// Static toggle joined to the master volume; it is set back to true whenever this component starts,
+    /// so mute does not carry over scenes.
     /// </summary>
-    public static bool volumen;
+    public static bool volumen { get => AudioListener.volume > 0; set => AudioListener.volume = value ? 1 : 0; }
 
     // Start is called before the first frame update
     void Start()

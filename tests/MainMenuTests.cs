@@ -9,11 +9,12 @@ public class MainMenuTests : SceneTest
 {
     static MainMenuScript Menu()
     {
-        Engine.Prefab(new GameObject("asteroide"));
+        GameObject asteroide = Engine.Prefab(new GameObject("asteroide"));
         new GameObject("meteoritos");
         return SceneBuilder.Build<MainMenuScript>("Controller", m =>
         {
             m.nivelesImages = Enumerable.Range(1, 6).Select(i => SceneBuilder.Blank("nivel" + i)).ToList();
+            m.asteroide = asteroide;
             m.nave.AddComponent<Animator>();
         });
     }

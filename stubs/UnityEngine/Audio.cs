@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's audio: AudioClip holds its samples (OGG decoded by NVorbis), AudioSource
-// plays in stand-in time (nothing is heard), Microphone is one device that records silence.
+// plays in stand-in time (nothing is heard), AudioListener keeps the master volume, Microphone is one
+// device that records silence.
 using System;
 using System.IO;
 
@@ -42,6 +43,9 @@ namespace UnityEngine
         }
     }
 
+    // The master volume of everything heard (0 to 1), kept for the host to read.
+    public class AudioListener : Behaviour { public static float volume = 1f; }
+
     public class AudioSource : Behaviour
     {
         float started;
@@ -58,7 +62,7 @@ namespace UnityEngine
     {
         const string Device = "Stand-in microphone";
         static AudioClip clip;
-        static float started;
+        static double started;
         static bool looping;
 
         public static string[] devices => new[] { Device };
@@ -66,7 +70,7 @@ namespace UnityEngine
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);
-            started = Time.time;
+            started = Time.timeAsDouble;
             looping = loop;
             return clip;
         }
@@ -75,7 +79,7 @@ namespace UnityEngine
         public static int GetPosition(string deviceName)
         {
             if (clip == null) return 0;
-            int n = (int)((Time.time - started) * clip.frequency);
+            int n = (int)Math.Round((Time.timeAsDouble - started) * clip.frequency);
             return looping ? n % clip.samples : Math.Min(n, clip.samples);
         }
 

@@ -31,7 +31,7 @@ namespace UnityEngine
             objects.Clear(); roots.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); exceptions.Clear();
             Time.timeAsDouble = 0; Time.deltaTime = 0; Time.frameCount = 0;
             Pixelplacement.Tween.StopAll();
-            Input.Reset(); Resources.registry.Clear(); SceneManager.Reset(); Application.Reset();
+            Input.Reset(); Resources.registry.Clear(); SceneManager.Reset(); Application.Reset(); AudioListener.volume = 1f;
         }
 
         // A prefab is an asset outside the scene: not found, not updated, not unloaded.

@@ -70,14 +70,11 @@ namespace UnityEngine.Networking
             => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerAudioClip { url = uri } };
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
-        static readonly HttpClient client = new HttpClient();
+        static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false }); // its servers are on loopback
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         internal byte[] body;
@@ -101,7 +98,7 @@ namespace UnityEngine.Networking
         // Starts the transfer; the operation is done on the first frame after the whole response has arrived.
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             Action poll = null;
             poll = () =>
             {
