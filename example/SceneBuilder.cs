@@ -27,7 +27,7 @@ public static class SceneBuilder
             if (f.FieldType == typeof(GameObject))
                 f.SetValue(script, Child(script, f.Name));
             else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-                f.SetValue(script, f.FieldType == typeof(Transform) ? Child(script, f.Name).transform : Child(script, f.Name).AddComponent(f.FieldType));
+                f.SetValue(script, typeof(Transform).IsAssignableFrom(f.FieldType) ? Child(script, f.Name).transform : Child(script, f.Name).AddComponent(f.FieldType));
             else if (f.FieldType == typeof(Sprite))
                 f.SetValue(script, Blank(f.Name));
         }

@@ -129,15 +129,13 @@ public class CoincidenciaFonologicaScript : MonoBehaviour
                 img1.sprite = Sprite.Create(_SpriteTexture, new Rect(0, 0, _SpriteTexture.width, _SpriteTexture.height), new Vector2(0, 0));
                 img1.gameObject.SetActive(true);
                 img1.SetNativeSize();
+                // img2 is 12 units larger than img1 in each dimension, e.g. 300x200 becomes 312x212.
+                img2.GetComponent<RectTransform>().sizeDelta = new Vector2(img1.GetComponent<RectTransform>().sizeDelta.x + 12, img1.GetComponent<RectTransform>().sizeDelta.y + 12);
             }
             else
             {
                 Debug.Log("*** ATENCION!!! Error cargando la textura: " + spriteTexturePath);
             }
         }));
-
-
-        // img2 is 12 units larger than img1 in each dimension, e.g. 300x200 becomes 312x212.
-        img2.GetComponent<RectTransform>().sizeDelta = new Vector2(img1.GetComponent<RectTransform>().sizeDelta.x + 12, img1.GetComponent<RectTransform>().sizeDelta.y + 12);
     }
 }

@@ -141,6 +141,7 @@ public class TarjetasImagenesScript : MonoBehaviour
             Imagenes imagenEdit = tocada.GetComponent<TarjetasImagenesPrefabScript>().dataImage;
             editingImage = imagenEdit;
             editingImageBool = true;
+            pathSeleccionad0 = "";
             panelAnytadir.SetActive(true);
             nombreFoto.text = imagenEdit.nombre;
             // An empty path means the picture has text only, so the hint text is shown instead.
@@ -152,6 +153,8 @@ public class TarjetasImagenesScript : MonoBehaviour
             {
                 txtpanel.gameObject.SetActive(false);
             }
+            imgSeleccionada.sprite = placeholderSprite;
+            imgSeleccionada.SetNativeSize();
             loadImage(imagenEdit.path);
         }
     }

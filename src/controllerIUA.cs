@@ -1670,7 +1670,7 @@ public class controllerIUA : MonoBehaviour
         else //DESACTIVAR DIAPOSITIVA 5
         {
             
-            diapositiva6.transform.SetSiblingIndex(5);
+            diapositiva5.transform.SetSiblingIndex(5);
             Diap5Boton3.sprite = perroOff;
             // The page-change trigger is sent before the bool is cleared, as on page 6.
             animPerro5.SetTrigger("cambiarPagina");

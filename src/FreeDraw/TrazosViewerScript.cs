@@ -400,8 +400,9 @@ namespace FreeDraw {
 				return;
 			}
 
-			// An empty stroke list means every stroke was removed; both branches show the success
-			// screen, and the exito check stops it starting a second coroutine each frame.
+			// An empty stroke list means every stroke was removed; only a right letter shows the
+			// success screen (a wrong one reloads through acaboMal), and the exito check stops it
+			// starting a second coroutine each frame.
 			if (listaTrazos.Count == 0 && estaBien == true) {
 				if (!exito.activeSelf) {
 					StartCoroutine(showExito(true));
@@ -409,10 +410,6 @@ namespace FreeDraw {
 
 				return;
 			} else if (listaTrazos.Count == 0 && estaBien == false) {
-				if (!exito.activeSelf) {
-					StartCoroutine(showExito(true));
-				}
-
 				return;
 			}
 
