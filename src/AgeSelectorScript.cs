@@ -186,7 +186,7 @@ public class AgeSelectorScript : MonoBehaviour
         }
 
         // block prevents a second selection while a transition or download is running;
-        // realDownloafFunction clears it after a download.
+        // realDownloafFunction clears it after a download, DescargaNivel when offline.
         if (block)
             return;
         GameState.Instance.IsAlumno = false;
@@ -280,6 +280,7 @@ public class AgeSelectorScript : MonoBehaviour
         {
             planetas.SetActive(false);
             panelInternet.SetActive(true);
+            block = false;
             yield break;
         }
 

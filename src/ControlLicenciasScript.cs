@@ -111,7 +111,7 @@ public class ControlLicenciasScript : MonoBehaviour
                 {
                     accionHaciendo.text = "Fallo de conexión, algo no funciona con tus credenciales.";
                 }else{
-                    accionHaciendo.text = "Error de connexió: alguna cosa no funciona amb la connexió a Internet. Sembla ser el login d'usuari.";
+                    accionHaciendo.text = "Error de connexió: alguna cosa no funciona amb les credencials.";
                 }
                 StartCoroutine(troublesConnect());
             }

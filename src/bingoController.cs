@@ -250,7 +250,7 @@ public class bingoController : MonoBehaviour
         botonVocales.sprite = vocalesActivado;
         botonAbc.sprite = ABCdesactivado;
         boton = 0;
-        animBola.SetTrigger("cambiarBoton");
+        animBola.SetBool("cambiarBoton", true);
 
         letraBongo.text = null;
         letraMay.text = null;
