@@ -67,15 +67,18 @@ public static class Scenes
         });
     }
 
-    // MainMenuScene: the menu's controller, with one picture a course.
+    // MainMenuScene: the menu's controller, with one picture a course; the planets that Start
+    // may show begin hidden, and the meteor prefab carries destruirMeteorito.
     public static MainMenuScript MainMenu()
     {
         new GameObject("meteoritos");
         return SceneBuilder.Build<MainMenuScript>("Controller", m =>
         {
             m.asteroide = Asset(m.asteroide);
+            m.asteroide.AddComponent<destruirMeteorito>();
             m.nivelesImages = Enumerable.Range(1, 6).Select(i => SceneBuilder.Blank("nivel" + i)).ToList();
             m.nave.AddComponent<Animator>();
+            foreach (GameObject g in new[] { m.lectonautasInteractivo, m.ecrituraCreativa, m.planetasAlumno, m.objLibroMovil }) g.SetActive(false);
         });
     }
 

@@ -1,30 +1,17 @@
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class MainMenuTests : SceneTest
 {
-    static MainMenuScript Menu()
-    {
-        GameObject asteroide = Engine.Prefab(new GameObject("asteroide"));
-        new GameObject("meteoritos");
-        return SceneBuilder.Build<MainMenuScript>("Controller", m =>
-        {
-            m.nivelesImages = Enumerable.Range(1, 6).Select(i => SceneBuilder.Blank("nivel" + i)).ToList();
-            m.asteroide = asteroide;
-            m.nave.AddComponent<Animator>();
-        });
-    }
-
     [Fact]
     public void CourseTwoInCatalanShowsItsTitleAndGoesToTheGamesAfterTheShip()
     {
         GameState.Instance.Languaje = "CAT";
         GameState.Instance.ActiveUserLevel = 2;
-        MainMenuScript m = Menu();
+        MainMenuScript m = Scenes.MainMenu();
+        m.lectonautasInteractivo.SetActive(true);
+        m.lectoNautas.SetActive(false);
         Engine.Step(0.02f);
 
         Assert.Equal("P, M, L, LL, S/SS", m.titulo.text);

@@ -9,20 +9,9 @@ using Xunit;
 
 public class MenuPiecesTests : SceneTest
 {
-    // The menu as the scene holds it: the planets that Start may show begin hidden,
-    // the meteor is a prefab carrying destruirMeteorito.
     static MainMenuScript Menu()
     {
-        GameObject meteor = Engine.Prefab(new GameObject("asteroide"));
-        meteor.AddComponent<destruirMeteorito>();
-        new GameObject("meteoritos");
-        MainMenuScript menu = SceneBuilder.Build<MainMenuScript>("Controller", m =>
-        {
-            m.nivelesImages = Enumerable.Range(1, 6).Select(i => SceneBuilder.Blank("nivel" + i)).ToList();
-            m.nave.AddComponent<Animator>();
-            m.asteroide = meteor;
-            foreach (GameObject g in new[] { m.lectonautasInteractivo, m.ecrituraCreativa, m.planetasAlumno, m.objLibroMovil }) g.SetActive(false);
-        });
+        MainMenuScript menu = Scenes.MainMenu();
         Engine.Step(0.02f);
         return menu;
     }
