@@ -56,14 +56,13 @@ namespace UnityEngine
         public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new RectTransform();
             Attach(transform);
             Engine.roots.Add(transform);
             Engine.objects.Add(this);
-            foreach (Type t in types) if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
         }
 
         void Attach(Component c) { c.gameObject = this; components.Add(c); }
@@ -173,26 +172,23 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled;
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToList()) if (c.root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToList()) if (c.methodName == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.timeAsDouble + time, rate = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.timeAsDouble + time, rate = repeatRate });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == (object)this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal List<Transform> children = new List<Transform>();
@@ -203,7 +199,6 @@ namespace UnityEngine
         public Transform parent { get => parentValue; set => SetParent(value, true); }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         List<Transform> Siblings => parentValue != null ? parentValue.children : Engine.roots;
         public int GetSiblingIndex() => Siblings.IndexOf(this);
@@ -214,7 +209,6 @@ namespace UnityEngine
             s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -247,7 +241,6 @@ namespace UnityEngine
             get => parentValue == null ? localPosition : parentValue.TransformPoint(localPosition);
             set => localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value);
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);

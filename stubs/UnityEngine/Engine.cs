@@ -145,9 +145,9 @@ namespace UnityEngine
                 if (c.gameObject.activeSelf) ActivationChanged(c.gameObject, wasActive);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, root = routine };
             c.stack.Push(routine);
             owner.coroutines.Add(c);
             coroutines.Add(c);
@@ -273,7 +273,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         int resumeFrame;
