@@ -56,13 +56,6 @@ public class PdfTests : SceneTest
         static Dictionary<string, PdfDictionary> Dicts(PdfDictionary d) => d == null ? new() : d.Keys.ToDictionary(k => k.ToString(), k => (PdfDictionary)PdfReader.GetPdfObject(d.Get(k)));
     }
 
-    static string Png(string path, int w, int h)
-    {
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, new Texture2D(w, h).EncodeToPNG());
-        return path;
-    }
-
     [Theory]
     [InlineData(true, 0, 0, true, 25, 29, 11)]
     [InlineData(true, 1, 1, false, 22, 22, 0)]

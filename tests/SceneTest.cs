@@ -21,6 +21,15 @@ public abstract class SceneTest : IDisposable
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
     }
 
+    // A blank picture of w x h under dataPath (a path relative to it, or a full one).
+    protected string Png(string path, int w, int h = 2)
+    {
+        path = Path.Combine(dataPath, path);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllBytes(path, new Texture2D(w, h).EncodeToPNG());
+        return path;
+    }
+
     protected static GameObject Obj(string name, GameObject parent = null)
     {
         GameObject g = new GameObject(name);

@@ -11,13 +11,6 @@ public class StoryTests : SceneTest
 {
     public StoryTests() { GameState.Instance.ResourcesPath = dataPath; }
 
-    void Png(string rel, int w)
-    {
-        string p = Path.Combine(dataPath, rel);
-        Directory.CreateDirectory(Path.GetDirectoryName(p));
-        File.WriteAllBytes(p, new Texture2D(w, 2).EncodeToPNG());
-    }
-
     static string Here([CallerFilePath] string f = "") => Path.GetDirectoryName(f);
     static AudioClip Clip() => AudioClip.Create("sfx", 44100, 1, 44100, false);
 

@@ -21,13 +21,6 @@ public class TracingTests : SceneTest
         Add<Camera>("Main Camera");
     }
 
-    void Png(string rel, int w)
-    {
-        string p = Path.Combine(dataPath, "2/Trazos", rel);
-        Directory.CreateDirectory(Path.GetDirectoryName(p));
-        File.WriteAllBytes(p, new Texture2D(w, 2).EncodeToPNG());
-    }
-
     static LineaTrazo Stroke(int id, string img, params float[] xy) => new LineaTrazo
     {
         imagen = img,
@@ -50,7 +43,7 @@ public class TracingTests : SceneTest
 
     TrazosViewerScript Viewer()
     {
-        Png("trazo_1.png", 6); Png("trazo_1_minusc.png", 7); Png("ordenes/o0.png", 3); Png("ordenes/o1.png", 5);
+        foreach ((string f, int w) in new[] { ("trazo_1.png", 6), ("trazo_1_minusc.png", 7), ("ordenes/o0.png", 3), ("ordenes/o1.png", 5) }) Png("2/Trazos/" + f, w);
         GameObject hand = Engine.Prefab(new GameObject("mano"));
         hand.AddComponent<Animator>();
         GameObject letter = Engine.Prefab(new GameObject("letra"));

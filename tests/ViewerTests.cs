@@ -12,13 +12,6 @@ public class ViewerTests : SceneTest
 {
     public ViewerTests() { GameState.Instance.ResourcesPath = dataPath; }
 
-    void Png(string rel, int w, int h = 2)
-    {
-        string p = Path.Combine(dataPath, rel);
-        Directory.CreateDirectory(Path.GetDirectoryName(p));
-        File.WriteAllBytes(p, new Texture2D(w, h).EncodeToPNG());
-    }
-
     static int W(Image i) => i.sprite.texture.width;
     static bool On(GameObject g) => g.GetComponent<Button>().interactable;
     static void Buttons(params GameObject[] gs) { foreach (GameObject g in gs) g.AddComponent<Button>(); }

@@ -10,11 +10,6 @@ using Xunit;
 
 public class WordGamesTests : SceneTest
 {
-    static void Png(string path, int w, int h)
-    {
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, new Texture2D(w, h).EncodeToPNG());
-    }
     static void Clips(params AudioSource[] s) { foreach (AudioSource a in s) a.clip = AudioClip.Create("s", 22050, 1, 44100, false); }
     static PointerEventData At(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
     public WordGamesTests() { GameState.Instance.ResourcesPath = dataPath; }
