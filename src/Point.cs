@@ -2,6 +2,7 @@ using UnityEngine;
 /// <summary>
 /// A 2D point tagged with the number of the stroke it belongs to.
 /// </summary>
+[System.Serializable]
 public class Point
 {
     [SerializeField] public int StrokeID;
