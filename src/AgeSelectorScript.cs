@@ -373,6 +373,11 @@ public class AgeSelectorScript : MonoBehaviour
 
                 int res = lzip.decompress_File(zipFile, descompress, progress,null, null, null);
                 Debug.Log("Res: " + res);
+                // A failed extraction removes the folder that marks the pack as installed, so the
+                // pack is downloaded again.
+                string instalado = nivelDescargaLocal == -1 ? descompress + "Carteles_etiquetas/" : descompress;
+                if (res != 1 && Directory.Exists(instalado))
+                    Directory.Delete(instalado, true);
                 // The zip is deleted after extraction whatever lzip returns in res.
                 File.Delete(zipFile);
             }
