@@ -206,6 +206,14 @@ public class CreaCartelesScript : MonoBehaviour
 
     public void print()
     {
+        StartCoroutine(capturar());
+    }
+
+    IEnumerator capturar()
+    {
+        // The screen can only be read once the frame has been drawn.
+        yield return new WaitForEndOfFrame();
+
         // The old file is deleted first, so openCapture's wait for the file sees the new capture.
         System.IO.File.Delete(Application.persistentDataPath + "/foto.png");
 
@@ -224,8 +232,8 @@ public class CreaCartelesScript : MonoBehaviour
         Texture2D tempTexMirrored = new Texture2D((int)width, (int)height, TextureFormat.RGB24, false);
 
         Rect rect = new Rect(x, y, width, height);
-        // ReadPixels reads the current render target from screen coordinates with the origin at
-        // the bottom left.
+        // ReadPixels reads the drawn frame from screen coordinates with the origin at the bottom
+        // left.
         tempTexMirrored.ReadPixels(rect, 0, 0);
         tempTexMirrored.Apply();
         byte[] bytes = tempTexMirrored.EncodeToPNG();

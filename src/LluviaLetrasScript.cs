@@ -215,7 +215,7 @@ public CartelaInfoScript cartela;
             }
 
             // GENERAR 1 BURBUJAS ENTRE 4-6 VECES
-            for (int i = 0; i < UnityEngine.Random.Range(4,7); i++) {
+            for (int i = 0, senuelos = UnityEngine.Random.Range(4,7); i < senuelos; i++) {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
                 icon.transform.SetParent(parentBolas.transform, true);
@@ -267,7 +267,7 @@ public CartelaInfoScript cartela;
                 icon.SetActive(true);                                   
                         }
             // GENERAR 1 BURBUJAS entre 4-6
-            for (int i = 0; i < UnityEngine.Random.Range(4,7); i++) {
+            for (int i = 0, senuelos = UnityEngine.Random.Range(4,7); i < senuelos; i++) {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
                 icon.transform.SetParent(parentBolas.transform, true);
@@ -331,7 +331,8 @@ public CartelaInfoScript cartela;
             }
             return false;
         }
-        if (letraBub.Equals(abcdario[index].ToString()))
+        // After the fifth round the game is over: a bubble left on screen matches nothing.
+        if (index < 5 && letraBub.Equals(abcdario[index].ToString()))
         {
             // NUMERO ACUERTOS ESTA EN EL METODO showNewTarget
             {

@@ -74,11 +74,12 @@ public class StikerScript : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     public void clicked()
     {
         options.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(showMenuOption());
     }
     public IEnumerator showMenuOption()
     {
-        // The options menu hides itself 2 s after it is shown. Each click starts another timer.
+        // The options menu hides itself 2 s after it is shown. Each click restarts the timer.
         yield return new WaitForSeconds(2);
         options.SetActive(false);
     }
@@ -89,8 +90,7 @@ public class StikerScript : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         {
             GameObject.Find("ReadWriteEnabledImageToDrawOn").GetComponent<BoxCollider2D>().enabled = false;
         }
-        // Grows or shrinks by 5 units per press. Nothing stops smaller from taking the size below
-        // zero.
+        // Grows or shrinks by 5 units per press; smaller stops at 5 units.
         imagen.sizeDelta = new Vector2(imagen.sizeDelta.x + 5, imagen.sizeDelta.y + 5);        
     }
 
@@ -100,7 +100,7 @@ public class StikerScript : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         {
             GameObject.Find("ReadWriteEnabledImageToDrawOn").GetComponent<BoxCollider2D>().enabled = false;
         }
-        imagen.sizeDelta = new Vector2(imagen.sizeDelta.x - 5, imagen.sizeDelta.y - 5);
+        imagen.sizeDelta = new Vector2(Mathf.Max(imagen.sizeDelta.x - 5, 5), Mathf.Max(imagen.sizeDelta.y - 5, 5));
     }
 
     public void delete()

@@ -7,12 +7,15 @@ using UnityEngine;
 public abstract class SceneTest : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "lectura-test-" + Guid.NewGuid().ToString("N"));
+    // What Debug.LogError wrote during the test.
+    protected readonly StringWriter errors = new StringWriter();
 
     protected SceneTest()
     {
         Engine.Reset();
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
         GameState.Instance = new GameState();
+        Console.SetError(errors);
     }
 
     public virtual void Dispose()

@@ -89,6 +89,8 @@ public class WordGamesTests : SceneTest
         Assert.Equal("/ITEMS_CARETELES/item_num_28.png", e[27].fileName);
 
         c.print();
+        Engine.Step(0.02f);
+        Assert.DoesNotContain("drawn frame", errors.ToString());
         Texture2D foto = new Texture2D(2, 2);
         Assert.True(foto.LoadImage(File.ReadAllBytes(dataPath + "/foto.png")));
         Assert.Equal((1048, 967), (foto.width, foto.height));

@@ -414,18 +414,17 @@ namespace FreeDraw {
 			}
 
 
-			// Touches are handled before the block check, so only the mouse path waits for the
-			// two-second unblock in Start.
+			// Touches and the mouse both wait for the two-second unblock in Start.
+			if (block) {
+				return;
+			}
+
 			if (Input.touchCount > 0) {
 				for (int count = 0; count < Input.touchCount; count++) {
 					HandleTouch(Input.GetTouch(count).fingerId,
 						Camera.main.ScreenToWorldPoint(Input.GetTouch(count).position),
 						Input.GetTouch(count).phase);
 				}
-			}
-
-			if (block) {
-				return;
 			}
 
 			// ----- For desktop testing

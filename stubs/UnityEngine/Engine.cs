@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop, for the host (example or tests) that
 // takes Unity's place: Engine.Step runs one frame (Time, Start, Update, invokes,
-// coroutines, tweens, end-of-frame destroys and scene unloads); Engine.Reset starts
-// afresh. The stand-in is global state: one host, one test at a time.
+// coroutines, tweens, the drawn frame's WaitForEndOfFrame, end-of-frame destroys and scene
+// unloads); Engine.Reset starts afresh. The stand-in is global state: one host, one test at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +19,8 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static event Action Frame;
+        // True while the frame has been drawn and WaitForEndOfFrame coroutines run.
+        internal static bool drawing;
 
         // What the game's code threw inside a frame: Unity logs it and goes on.
         public static readonly List<Exception> exceptions = new List<Exception>();
@@ -66,6 +68,10 @@ namespace UnityEngine
                 if (c.CanResume()) c.Advance();
             }
             Frame?.Invoke();
+            drawing = true;
+            foreach (Coroutine c in coroutines.Where(c => c.endOfFrame).ToList())
+                if (!c.done) { c.endOfFrame = false; c.Advance(); }
+            drawing = false;
             foreach (Object o in destroyQueue.ToList()) { destroyQueue.Remove(o); if (!o.destroyed) o.DestroyNow(); }
             SceneManager.Unload();
             Input.EndFrame();
@@ -248,6 +254,8 @@ namespace UnityEngine
 
     public class YieldInstruction { internal virtual bool KeepWaiting => false; }
 
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
@@ -274,13 +282,13 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal bool done;
+        internal bool done, endOfFrame;
         int resumeFrame;
         double resumeTime;
         Func<bool> waiting;
         internal override bool KeepWaiting => !done;
 
-        internal bool CanResume() => Time.frameCount >= resumeFrame && Time.timeAsDouble + 1e-6 >= resumeTime && (waiting == null || !waiting());
+        internal bool CanResume() => !endOfFrame && Time.frameCount >= resumeFrame && Time.timeAsDouble + 1e-6 >= resumeTime && (waiting == null || !waiting());
 
         internal void Advance()
         {
@@ -293,9 +301,10 @@ namespace UnityEngine
                 if (!more) { stack.Pop(); continue; }
                 object y = stack.Peek().Current;
                 if (y is IEnumerator sub && !(y is CustomYieldInstruction)) { stack.Push(sub); continue; }
+                endOfFrame = y is WaitForEndOfFrame;
                 resumeFrame = Time.frameCount + 1;
                 resumeTime = y is WaitForSeconds w ? Time.timeAsDouble + w.seconds : 0;
-                waiting = y is YieldInstruction yi && !(y is WaitForSeconds) ? () => yi.KeepWaiting
+                waiting = y is YieldInstruction yi && !(y is WaitForSeconds) && !endOfFrame ? () => yi.KeepWaiting
                         : y is CustomYieldInstruction cy ? () => cy.keepWaiting : (Func<bool>)null;
                 return;
             }

@@ -44,9 +44,11 @@ namespace UnityEngine
         }
 
         // Copies the screen's rectangle to (destX, destY), counted from the bottom left as in Unity.
-        // Nothing is drawn on the stand-in screen, so what it reads is opaque black.
+        // Nothing is drawn on the stand-in screen, so what it reads is opaque black. As in Unity,
+        // the screen can only be read once the frame is drawn (after WaitForEndOfFrame).
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (!Engine.drawing) Debug.LogError("ReadPixels: the screen is read outside the drawn frame");
             int w = Math.Min((int)source.width, width - destX), h = Math.Min((int)source.height, height - destY);
             for (int y = 0; y < h; y++)
                 for (int x = 0; x < w; x++)
