@@ -44,12 +44,12 @@ public class GestosAnimadosScript : MonoBehaviour
 
     int numGestos = 10;
     /// <summary>
-    /// Per-frame durations in seconds, reset for each gesture in loadImages. Cases 1 to 3 leave
-    /// time3 unchanged, so it keeps the value from the previous gesture.
+    /// Per-frame durations in seconds, reset for each gesture in loadImages.
     /// </summary>
     float time = 3;
     float time2 = 3;
     float time3 = 3;
+    List<Sprite> cargados = new List<Sprite>();
 
     public AudioClip five;
     public AudioClip fiveSecond;
@@ -86,6 +86,8 @@ public class GestosAnimadosScript : MonoBehaviour
     {
         // i is 0-based from the carousel dots, so i = 0 opens gesture 1.
         index = i + 1;
+        // A load still running for an earlier gesture is stopped, so only this one starts a chain.
+        StopAllCoroutines();
         StartCoroutine(loadImages());
     }   
 
@@ -127,6 +129,7 @@ public class GestosAnimadosScript : MonoBehaviour
     {
         prev.GetComponent<Button>().interactable = true;
         index ++;
+        StopAllCoroutines();
         StartCoroutine(loadImages());
         if(index >= numGestos)
         {
@@ -142,6 +145,7 @@ public class GestosAnimadosScript : MonoBehaviour
         {
             prev.GetComponent<Button>().interactable = false;
         }
+        StopAllCoroutines();
         StartCoroutine(loadImages());
     }
 
@@ -188,6 +192,7 @@ public class GestosAnimadosScript : MonoBehaviour
             case 3:
                 time = 1.5f;
                 time2 = 1.5f;
+                time3 = 1.5f;
                 break;
             case 4:
             case 6:
@@ -306,6 +311,11 @@ public class GestosAnimadosScript : MonoBehaviour
         {
             snd1.clip = ten;
         }
+
+        // The previous gesture's pictures are destroyed once replaced: Unity keeps a texture and
+        // its sprite until they are.
+        foreach (Sprite s in cargados) if (s != img1.sprite && s != img2.sprite && s != img3.sprite && s != img4.sprite) { Destroy(s.texture); Destroy(s); }
+        cargados = new List<Sprite> { img1.sprite, img2.sprite, img3.sprite, img4.sprite }.FindAll(s => s != null);
 
         startAnimation();
     }

@@ -26,6 +26,7 @@ public class LibroMovilScript : MonoBehaviour
     /// </summary>
     int numImges = 10;
     public CartelaInfoScript cartela;
+    Sprite[] cargadas = new Sprite[5];
 
     // Start is called before the first frame update
     void Start()
@@ -107,10 +108,15 @@ public class LibroMovilScript : MonoBehaviour
         // picture 7 of level 4 gives 4/LibroMovil/02_07.png.
         string path = GameState.Instance.ResourcesPath + "/" + GameState.Instance.ActiveUserLevel + "/LibroMovil/" + string.Format("{00:00}", image) + "_" + string.Format("{00:00}", indice) + ".png";
         Debug.Log("*** : " + path);
-        // The texture loads asynchronously, so quick taps can start several loads for one slot and
-        // the last one to finish sets the sprite.
+        // The texture loads asynchronously, so quick taps can start several loads for one slot;
+        // only the load of the slot's current picture sets the sprite.
         StartCoroutine(UtilitisScript.LoadTexture(path, (Texture2D _SpriteTexture) =>
         {
+            if (_SpriteTexture != null && indice != new int[] { index1, index2, index3, index4, index5 }[image - 1])
+            {
+                Destroy(_SpriteTexture);
+                return;
+            }
             // A missing or unreadable file leaves the slot's previous sprite in place and only
             // logs the path.
             if (_SpriteTexture != null)
@@ -140,6 +146,10 @@ public class LibroMovilScript : MonoBehaviour
                         img5.SetNativeSize();
                         break;
                 }
+                // The slot's previous picture is destroyed: Unity keeps a texture and its sprite
+                // until they are.
+                if (cargadas[image - 1] != null) { Destroy(cargadas[image - 1].texture); Destroy(cargadas[image - 1]); }
+                cargadas[image - 1] = new Image[] { img1, img2, img3, img4, img5 }[image - 1].sprite;
 
             }
             else

@@ -14,6 +14,7 @@ public class VisorFichaFicha : MonoBehaviour {
     public GameObject next;
     int localIndex;
     int numItems;
+    Sprite cargada;
 	// Use this for initialization
 	void Start ()
     {
@@ -71,8 +72,8 @@ public class VisorFichaFicha : MonoBehaviour {
         {
             next.GetComponent<Button>().interactable = false;
         }
-        // A new texture is created on every page change, so a collection is forced to limit how
-        // much memory builds up.
+        // A new texture is created on every page change; the previous one is destroyed when it is
+        // replaced, and a collection is forced for the rest.
         System.GC.Collect();
     }
 
@@ -98,12 +99,16 @@ public class VisorFichaFicha : MonoBehaviour {
         string path = GameState.Instance.ResourcesPath + '/' +
                         GameState.Instance.ActiveUserLevel + "/Fichas/" + string.Format("{00:00}", (GameState.Instance.Indexes[localIndex]+1)) + ".jpg";
 
-        // Not awaited, so quick page turns can have loads finishing out of order, and the last to
-        // finish is the one shown.
+        // A load still running for an earlier page is stopped, so the page shown is always the
+        // current one.
+        StopAllCoroutines();
         StartCoroutine(UtilitisScript.LoadTexture(path, (Texture2D _SpriteTexture) => {
             if (_SpriteTexture != null)
             {
-                ficha.sprite = Sprite.Create(_SpriteTexture, new Rect(0, 0, _SpriteTexture.width, _SpriteTexture.height), new Vector2(0, 0));
+                // The previous page's picture is destroyed: Unity keeps a texture and its sprite
+                // until they are.
+                if (cargada != null) { Destroy(cargada.texture); Destroy(cargada); }
+                ficha.sprite = cargada = Sprite.Create(_SpriteTexture, new Rect(0, 0, _SpriteTexture.width, _SpriteTexture.height), new Vector2(0, 0));
             }
             else
             {

@@ -110,8 +110,10 @@ public class ViewerTests : SceneTest
         Assert.Equal("2", v.title.text);
         Assert.Equal(3, W(v.ficha));
         Assert.True(On(v.prev) && On(v.next));
+        Sprite before = v.ficha.sprite;
         v.goNext(); Engine.Run(0.1f);
         Assert.Equal(6, W(v.ficha));
+        Assert.True(before == null && before.texture == null);
         Assert.False(On(v.next));
         v.goNext(); Engine.Run(0.1f);
         Assert.Equal(6, W(v.ficha));
