@@ -240,8 +240,9 @@ public class LectonautasScript : MonoBehaviour {
         btnRec.SetActive(true);
         btnStopRec.SetActive(false);
         // Read before Microphone.End, while the position still counts recorded samples; 3 s gives
-        // 132300.
-        int lastTime = Microphone.GetPosition(null);
+        // 132300. A clip that filled has stopped recording with its position back at 0, so all of
+        // it is kept.
+        int lastTime = Microphone.IsRecording(null) ? Microphone.GetPosition(null) : goAudioSource.clip.samples;
         Debug.Log("lastTime =" + (lastTime));
 
         Microphone.End(null);
@@ -249,8 +250,9 @@ public class LectonautasScript : MonoBehaviour {
         var audioData = new float[goAudioSource.clip.samples];
         goAudioSource.clip.GetData(audioData, 0);
 
-        var adjustedData = new float[lastTime];
-        Array.Copy(audioData, adjustedData, adjustedData.Length - 1);
+        // A stop before any sample was recorded still gives a clip of one (silent) sample.
+        var adjustedData = new float[Math.Max(lastTime, 1)];
+        Array.Copy(audioData, adjustedData, adjustedData.Length);
 
         // The new mono clip holds only the recorded part, so playback does not run into unrecorded
         // silence.
@@ -350,7 +352,7 @@ public class LectonautasScript : MonoBehaviour {
         }
         
 
-        samples.RemoveRange(i, samples.Count - i);
+        samples.RemoveRange(i + 1, samples.Count - i - 1);
 
 
         var clip = AudioClip.Create("TempClip", samples.Count, channels, hz, _3D, stream);
@@ -379,7 +381,7 @@ public class LectonautasScript : MonoBehaviour {
     private static void ConvertAndWrite(FileStream fileStream, AudioClip clip)
     {
 
-        var samples = new float[clip.samples];
+        var samples = new float[clip.samples * clip.channels];
 
         clip.GetData(samples, 0);
 

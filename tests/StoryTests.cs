@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -75,6 +76,19 @@ public class StoryTests : SceneTest
         Assert.Equal("playRecordClip", l.goAudioSource.clip.name);
         Assert.InRange(l.goAudioSource.clip.samples, 3 * 44100 - 1000, 3 * 44100 + 1000);
         Assert.True(l.goAudioSource.isPlaying);
+        l.letsGoRec();
+        l.stopRec(); // stopped at once: nothing recorded yet
+        Assert.True(l.btnRec.activeSelf && l.goAudioSource.isPlaying);
+    }
+
+    [Fact]
+    public void TrimmingSilenceKeepsTheLastSoundAndEmptiesASilentClip()
+    {
+        AudioClip c = LectonautasScript.TrimSilence(new List<float> { 0, 0.5f, 0, 0.6f, 0.01f, 0 }, 0.1f, 1, 44100);
+        float[] kept = new float[c.samples];
+        c.GetData(kept, 0);
+        Assert.Equal(new[] { 0.5f, 0, 0.6f }, kept);
+        Assert.Equal(0, LectonautasScript.TrimSilence(new List<float> { 0, 0.05f }, 0.1f, 1, 44100).samples);
     }
 
     static controllerIUA Story() => SceneBuilder.Build<controllerIUA>("Controller", c =>

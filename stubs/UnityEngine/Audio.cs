@@ -83,6 +83,8 @@ namespace UnityEngine
             return looping ? n % clip.samples : Math.Min(n, clip.samples);
         }
 
+        public static bool IsRecording(string deviceName) => clip != null && (looping || GetPosition(deviceName) < clip.samples);
+
         public static void End(string deviceName) => clip = null;
     }
 }
