@@ -131,7 +131,9 @@ public class CreateFichaScript : MonoBehaviour
 
         Debug.Log("Document 1");
         Document document = new Document(PageSize.A4, 41, 20, 20, 20);
-        PdfWriter.GetInstance(document, new FileStream(attacName, FileMode.Create));
+        // The file is released when the method ends, even when a font or picture fails to load.
+        using FileStream salida = new FileStream(attacName, FileMode.Create);
+        PdfWriter.GetInstance(document, salida);
         document.Open();
 
         Debug.Log("Document 2");

@@ -343,6 +343,12 @@ public class EscrituraCreativaScene : MonoBehaviour
     }
     
     public void print() {
+        StartCoroutine(capturar());
+    }
+
+    IEnumerator capturar() {
+        // The screen can only be read once the frame has been drawn.
+        yield return new WaitForEndOfFrame();
 
         // Old captures are removed first so openCapture waits for this run's file instead of
         // finding a stale one.
@@ -364,7 +370,7 @@ public class EscrituraCreativaScene : MonoBehaviour
 
         Rect rec = new Rect(startX, startY, width, height);
 
-        // ReadPixels copies from the current render target, so the rectangles must cover the
+        // ReadPixels copies from the drawn frame, so the rectangles must cover the
         // written text and the picture area as drawn.
         tex.ReadPixels(rec, 0, 0);
         tex.Apply();
@@ -372,6 +378,7 @@ public class EscrituraCreativaScene : MonoBehaviour
         byte[] bytes = tex.EncodeToPNG();
 
         File.WriteAllBytes(Application.persistentDataPath + "/foto1.png", bytes);
+        Destroy(tex);
 
         width = 1123 * p;
         height = 135 * p;

@@ -382,7 +382,9 @@ public class TarjetasImagenesScript : MonoBehaviour
     {
 
         Document pdfDoc = new Document(PageSize.A4.Rotate(), 0.0f, 0.0f, 0.0f, 0.0f);
-        PdfWriter writer = PdfWriter.GetInstance(pdfDoc, new FileStream(Application.persistentDataPath + "/TarjetasImagenes.pdf", FileMode.Create));
+        // The file is released when the method ends, even when a picture fails to load.
+        using FileStream salida = new FileStream(Application.persistentDataPath + "/TarjetasImagenes.pdf", FileMode.Create);
+        PdfWriter writer = PdfWriter.GetInstance(pdfDoc, salida);
         pdfDoc.Open();
 
         List<Imagenes> imagenesPage = new List<Imagenes>();
@@ -499,7 +501,8 @@ public class TarjetasImagenesScript : MonoBehaviour
     {
 
         Document pdfDoc = new Document(PageSize.A4.Rotate(), 0.0f, 0.0f, 0.0f, 0.0f);
-        PdfWriter writer = PdfWriter.GetInstance(pdfDoc, new FileStream(Application.persistentDataPath + "/bingo.pdf", FileMode.Create));
+        using FileStream salida = new FileStream(Application.persistentDataPath + "/bingo.pdf", FileMode.Create);
+        PdfWriter writer = PdfWriter.GetInstance(pdfDoc, salida);
         pdfDoc.Open();
 
         List<Imagenes> imagenesPage = new List<Imagenes>();
@@ -567,9 +570,8 @@ public class TarjetasImagenesScript : MonoBehaviour
                     PdfContentByte cb = writer.DirectContent;
                     Font font = FontFactory.GetFont("Arial", 40, BaseColor.Black);
 
-                    // One column per character; a name with no characters gives a table of zero
-                    // columns.
-                    PdfPTable table = new PdfPTable(iP.nombre.Length);
+                    // One column per character; a name with no characters gets one empty column.
+                    PdfPTable table = new PdfPTable(System.Math.Max(iP.nombre.Length, 1));
                     // The 359-point row is shared by all letters, so long names give narrow boxes.
                     table.TotalWidth = 359f; 
                     table.LockedWidth = true;

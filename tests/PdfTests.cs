@@ -175,7 +175,7 @@ public class PdfTests : SceneTest
     public void SelectedCardsArePrintedIntoCardsOrBingoOrDeleted()
     {
         string gato = Png(dataPath + "/gato.png", 8, 6);
-        var t = Cards(("gato", gato), ("sol", ""), ("luna", ""), ("mar", ""), ("pez", ""));
+        var t = Cards(("gato", gato), ("sol", ""), ("luna", ""), ("mar", ""), ("pez", ""), ("", ""));
         t.imprimirSel();
         Assert.Equal("Seleccione las imágenes a imprimir", t.textoEdicion.text);
         t.arrayImagenes.ForEach(t.tocadaImagen);
@@ -190,7 +190,7 @@ public class PdfTests : SceneTest
 
         GameState.Instance.IsBingo = true;
         t.imprimirSel();
-        t.tocadaImagen(t.arrayImagenes[0]);
+        t.tocadaImagen(t.arrayImagenes[0]); t.tocadaImagen(t.arrayImagenes[5]);
         t.doSeleccion();
         r = new Read(dataPath + "/bingo.pdf");
         Assert.Equal("{Helvetica}gato", r.shown);
@@ -203,8 +203,8 @@ public class PdfTests : SceneTest
         t.doSeleccion();
         Engine.Step(0.02f);
         Assert.False(t.btnOk.activeSelf);
-        Assert.Equal("gato:8 luna: mar: pez:", Shown(t));
-        Assert.Equal("gato:gato.png luna: mar: pez:", Saved());
+        Assert.Equal("gato:8 luna: mar: pez: :", Shown(t));
+        Assert.Equal("gato:gato.png luna: mar: pez: :", Saved());
     }
 
     [Theory]
@@ -288,6 +288,7 @@ public class PdfTests : SceneTest
         var e = Writing();
         e.print();
         Engine.Step(0.02f);
+        Assert.DoesNotContain("drawn frame", errors.ToString());
         var r = new Read(dataPath + "/imprimir.pdf");
         Assert.Equal(new[] { "595x842" }, r.sizes);
         Assert.Equal(new[] { "1123x135", "680x237" }, r.images.OrderBy(i => i));
