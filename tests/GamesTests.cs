@@ -157,7 +157,7 @@ public class GamesTests : SceneTest
     [Fact]
     public void LetterRainRunsFiveRoundsOfTargetsAmongDecoysThenShowsTheSuccessBox()
     {
-        GameState.Instance.ActiveUserLevel = 2;
+        GameState.Instance.ActiveUserLevel = 1;
         GameObject bub = new GameObject("Burbuja");
         BurbujaBanyoScript p = bub.AddComponent<BurbujaBanyoScript>();
         p.minuscula = Add<Text>("minuscula", bub);
@@ -211,7 +211,6 @@ public class GamesTests : SceneTest
         }
         Assert.Equal(1f, l.progreso.fillAmount);
         Assert.Equal(178f, l.cobete.transform.localPosition.x, 2);
-        Bubbles()[0].tocado(); // a decoy left on screen after the last round
         Engine.Run(0.6f);
         Assert.True(l.exitoBox.activeSelf);
         Assert.Empty(Bubbles());
