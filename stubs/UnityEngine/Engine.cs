@@ -304,7 +304,7 @@ namespace UnityEngine
                 endOfFrame = y is WaitForEndOfFrame;
                 resumeFrame = Time.frameCount + 1;
                 resumeTime = y is WaitForSeconds w ? Time.timeAsDouble + w.seconds : 0;
-                waiting = y is YieldInstruction yi && !(y is WaitForSeconds) && !endOfFrame ? () => yi.KeepWaiting
+                waiting = y is YieldInstruction yi && !(y is WaitForSeconds) ? () => yi.KeepWaiting
                         : y is CustomYieldInstruction cy ? () => cy.keepWaiting : (Func<bool>)null;
                 return;
             }
