@@ -217,7 +217,8 @@ public class WordGamesTests : SceneTest
         for (int r = 0; r < 5; r++)
         {
             Assert.True(Engine.RunUntil(() => Enumerable.Range(0, n).All(i => ph[i].letraImg.sprite != shown[i]), 30));
-            Engine.RunUntil(() => false, 1); // the last picture's sound
+            // The cards are filled once the last picture's sound has loaded.
+            Assert.True(Engine.RunUntil(() => c.letrasArrastrables.All(g => !string.IsNullOrEmpty(g.GetComponent<Text>().text)), 30));
             Assert.Equal(r / 5f, c.progreso.fillAmount, 3);
             foreach (var p in ph)
             {
@@ -249,6 +250,7 @@ public class WordGamesTests : SceneTest
                 Assert.False(card.GetComponent<Text>().raycastTarget);
                 Assert.Equal(new Color(150 / 255f, 193 / 255f, 31 / 255f), card.GetComponentInParent<Image>().color);
             }
+            foreach (GameObject card in cards) card.GetComponent<Text>().text = "";
         }
         Assert.True(Engine.RunUntil(() => c.exitoBox.activeSelf, 5));
         Assert.Equal(178f, c.cobete.transform.localPosition.x, 2);

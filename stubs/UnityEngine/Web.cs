@@ -108,7 +108,9 @@ namespace UnityEngine.Networking
                 Engine.Frame -= poll;
             };
             Engine.Frame += poll;
-            Task.Run(Transfer);
+            // A local file is read at once, so its load takes the same frames on every machine.
+            if (!url.Contains("://") || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) Transfer();
+            else Task.Run(Transfer);
             return op;
         }
 
