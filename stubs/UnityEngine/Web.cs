@@ -90,6 +90,8 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
+        bool Local => !url.Contains("://") || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
+
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET");
         public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, "PUT") { body = bodyData };
 
@@ -109,7 +111,7 @@ namespace UnityEngine.Networking
             };
             Engine.Frame += poll;
             // A local file is read at once, so its load takes the same frames on every machine.
-            if (!url.Contains("://") || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) Transfer();
+            if (Local) Transfer();
             else Task.Run(Transfer);
             return op;
         }
@@ -122,7 +124,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                if (!url.Contains("://") || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                if (Local)
                 {
                     string path = url.Contains("://") ? "/" + Uri.UnescapeDataString(url.Substring(7)).TrimStart('/') : url;
                     downloadHandler.data = File.ReadAllBytes(path);
