@@ -74,7 +74,7 @@ public class BurbujaBanyoScript : MonoBehaviour
 
     private IEnumerator pressed()
     {
-        // ①  AQUÍ TOCAMOS LA LETRA EN EL PARENT PARA SABER SI ES ACERTADA O NO (EN LA FUNCIÓN checkBubble HICIMOS UN CHECK)
+        // AQUÍ TOCAMOS LA LETRA EN EL PARENT PARA SABER SI ES ACERTADA O NO (EN LA FUNCIÓN checkBubble HICIMOS UN CHECK)
         if (parent.checkBubble(letra))
         {
                 burbujaExplotada.SetActive(true);
@@ -82,7 +82,7 @@ public class BurbujaBanyoScript : MonoBehaviour
                 // LE PLANTEE UN DELAY EN SEGUNDOS
                 yield return new WaitForSeconds(.15f);
 
-                // ② ACÁ COLOCAMOS SU TAMAÑO A 0
+                // ACÁ COLOCAMOS SU TAMAÑO A 0
                 gameObject.transform.localScale = new Vector3(0, 0, 0);
                 
                 aciertoAudio.Play();

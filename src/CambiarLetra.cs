@@ -25,14 +25,12 @@ public class CambiarLetra : MonoBehaviour
     /// </summary>
     public static bool pulsar = false;
 
-    // ① DEFINA UNA FUNCIÓN SIMPLE PARA OCULTAR LA ESTRELLA
     public void ocultarEstrella()
     {
         texto.SetActive(false);
         estrella.color = new Color(0, 0, 0, 0);
     }
 
-    // ② DEFINA LA FUNCIÓN PRINCIPAL PARA CAMBIAR DE LETRA
     public void cambioLetra()
     {
         // Taps during the lock are dropped entirely, including the sound.
@@ -77,7 +75,6 @@ public class CambiarLetra : MonoBehaviour
     }
 
 
-    // ③ DEFINA LOS COROUTINES PARA CAMBIAR SPRITE CON UN DELAY WAITFORSECONDS
     public IEnumerator volverApulsar()
     {
         // Must outlast the 0.2 s sprite swap so a second tap cannot start while the case is
@@ -108,7 +105,6 @@ public class CambiarLetra : MonoBehaviour
 
     }
 
-    // ④ DEFINA UNA FUNCIÓN SIMPLE PARA MOSTRAR LA ESTRELLA
     public void MostrarSprite()
     {
         estrella.color = new Color(0, 1, 0, 1);
