@@ -186,7 +186,7 @@ public class AgeSelectorScript : MonoBehaviour
         }
 
         // block prevents a second selection while a transition or download is running;
-        // realDownloafFunction clears it after a download, DescargaNivel when offline.
+        // realDownloadFunction clears it after a download, DescargaNivel when offline.
         if (block)
             return;
         GameState.Instance.IsAlumno = false;
@@ -305,7 +305,7 @@ public class AgeSelectorScript : MonoBehaviour
         }
 
         // The signed URL stays valid for one day from local time.
-        GetPreSignedUrlRequest request1 = new GetPreSignedUrlRequest
+        GetPreSignedUrlRequest request = new GetPreSignedUrlRequest
         {
             BucketName = "example-course-files",
             Key = fileName,
@@ -314,7 +314,7 @@ public class AgeSelectorScript : MonoBehaviour
 
         // The callback only saves the URL and level; Update sees the URL and starts the download
         // on the main loop.
-        s3Client.GetPreSignedURLAsync(request1, (AmazonServiceResult<GetPreSignedUrlRequest, GetPreSignedUrlResponse> responseObj) => {
+        s3Client.GetPreSignedURLAsync(request, (AmazonServiceResult<GetPreSignedUrlRequest, GetPreSignedUrlResponse> responseObj) => {
             nivelDescarga = nivel;
             urlDescarga = responseObj.Response.Url;
             Debug.Log("URL de descarga obtenida para el nivel: " + nivel);
@@ -327,7 +327,7 @@ public class AgeSelectorScript : MonoBehaviour
     string urlDescarga = "";
     int nivelDescarga = -1;
 
-    IEnumerator realDownloafFunction(string urlDescargaLocal, int nivelDescargaLocal)
+    IEnumerator realDownloadFunction(string urlDescargaLocal, int nivelDescargaLocal)
     {
         yield return 0;
         Debug.Log("Entramos 1 ");
@@ -414,7 +414,7 @@ public class AgeSelectorScript : MonoBehaviour
         // so the same URL is not fetched twice.
         if (urlDescarga.Length > 0)
         {
-            StartCoroutine(realDownloafFunction(urlDescarga, nivelDescarga));
+            StartCoroutine(realDownloadFunction(urlDescarga, nivelDescarga));
             urlDescarga = "";
             nivelDescarga = -1;
         }

@@ -45,10 +45,10 @@ public class CambiarLetra : MonoBehaviour
             StartCoroutine(volverApulsar());
     
             // — DETECTE SI LA LETRA ACTUAL ES MAYÚSCULA
-            bool Maysucula = char.IsUpper(gameObject.GetComponentInChildren<Text>().text[0]);
+            bool mayuscula = char.IsUpper(gameObject.GetComponentInChildren<Text>().text[0]);
     
             // — SE ALTERNA O LA MINÚSCULA O MAYÚSCULA DE LA LETRA
-            if (Maysucula == true)
+            if (mayuscula == true)
             {
                 StartCoroutine("CambiarSprite");
                 // Alpha 0 hides the star for the 0.2 s until CambiarSprite shows the new sprite.
@@ -88,8 +88,8 @@ public class CambiarLetra : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The case is read again after the delay, so the text flips to the opposite of what it
         // shows now.
-        bool Maysucula = char.IsUpper(gameObject.GetComponentInChildren<Text>().text[0]);
-        if (Maysucula == true)
+        bool mayuscula = char.IsUpper(gameObject.GetComponentInChildren<Text>().text[0]);
+        if (mayuscula == true)
         {
             gameObject.GetComponentInChildren<Text>().text = gameObject.GetComponentInChildren <Text>().text.ToLower();
             estrella.color = new Color(1, 0.6f, 0, 1);

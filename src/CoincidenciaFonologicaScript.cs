@@ -27,10 +27,10 @@ public class CoincidenciaFonologicaScript : MonoBehaviour
     public Sprite sprite2;
     public Sprite sprite1;
     /// <summary>
-    /// One-based position in 1..numGestos, kept in range only by the prev/next button states.
+    /// One-based position in 1..numImagenes, kept in range only by the prev/next button states.
     /// </summary>
     int index = 1;
-    int numGestos = 8;
+    int numImagenes = 8;
     // Start is called before the first frame update
 
     void Start()
@@ -92,7 +92,7 @@ public class CoincidenciaFonologicaScript : MonoBehaviour
         index++;
         loadImages();
         // Disables next at the last image; goNext itself does not check the bound.
-        if (index >= numGestos)
+        if (index >= numImagenes)
         {
             next.GetComponent<Button>().interactable = false;
         }
@@ -117,7 +117,7 @@ public class CoincidenciaFonologicaScript : MonoBehaviour
     private void loadImages()
     {
         // Shown as position over total, e.g. "3/8".
-        indexLbl.text = index + "/" + numGestos;
+        indexLbl.text = index + "/" + numImagenes;
         // Level 2, image 3 gives ResourcesPath/2/Coincidencia/3.png.
         string spriteTexturePath = GameState.Instance.ResourcesPath + "/" + GameState.Instance.ActiveUserLevel + "/Coincidencia/" + index + ".png";
         StartCoroutine(UtilitisScript.LoadTexture(spriteTexturePath, (_SpriteTexture) =>

@@ -229,19 +229,19 @@ public class CreaCartelesScript : MonoBehaviour
         float y = 20 * newScale;
 
         // Create a new 2D texture
-        Texture2D tempTexMirrored = new Texture2D((int)width, (int)height, TextureFormat.RGB24, false);
+        Texture2D tempTex = new Texture2D((int)width, (int)height, TextureFormat.RGB24, false);
 
         Rect rect = new Rect(x, y, width, height);
         // ReadPixels reads the drawn frame from screen coordinates with the origin at the bottom
         // left.
-        tempTexMirrored.ReadPixels(rect, 0, 0);
-        tempTexMirrored.Apply();
-        byte[] bytes = tempTexMirrored.EncodeToPNG();
+        tempTex.ReadPixels(rect, 0, 0);
+        tempTex.Apply();
+        byte[] bytes = tempTex.EncodeToPNG();
         System.IO.File.WriteAllBytes(Application.persistentDataPath + "/foto.png", bytes);
 
         StartCoroutine(openCapture());
 
-        Destroy(tempTexMirrored);
+        Destroy(tempTex);
     }
 
     public IEnumerator openCapture()

@@ -171,10 +171,10 @@ public class DiccionarioClaseScript : MonoBehaviour
         // index is one-based, the array zero-based.
         textopalabra.text = palabros[letratocada,index-1];
 
-        StartCoroutine(reproduceSOnido());
+        StartCoroutine(reproduceSonido());
     }
 
-    IEnumerator reproduceSOnido()
+    IEnumerator reproduceSonido()
     {
         AudioType audioType = AudioType.MPEG;
         string LINKPATH = "";

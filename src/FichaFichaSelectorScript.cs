@@ -122,11 +122,11 @@ public class FichaFichaSelectorScript : MonoBehaviour {
         
         // True when at least one toggle is on; when all are off, "all" is switched back on below
         // so the grid never ends up empty.
-        bool s = false;
+        bool algunoActivo = false;
 
         if (letra.isOn)
         {
-            s = true;
+            algunoActivo = true;
             letra.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -136,7 +136,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (visual.isOn)
         {
-            s = true;
+            algunoActivo = true;
             visual.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -146,7 +146,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (auditivo.isOn)
         {
-            s = true; 
+            algunoActivo = true; 
             auditivo.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -156,7 +156,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (grafo.isOn)
         {
-            s = true; 
+            algunoActivo = true; 
             grafo.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -166,7 +166,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (lectura.isOn)
         {
-            s = true; 
+            algunoActivo = true; 
             lectura.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -176,7 +176,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (escritura.isOn)
         {
-            s = true; 
+            algunoActivo = true; 
             escritura.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -186,7 +186,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
 
         if (todas.isOn)
         {
-            s = true; 
+            algunoActivo = true; 
             todas.GetComponentInChildren<Text>().font = fontSelected;
         }
         else
@@ -195,7 +195,7 @@ public class FichaFichaSelectorScript : MonoBehaviour {
         }
 
         // Passing 1 takes the "all" branch of tocadoOption.
-        if (s == false)
+        if (algunoActivo == false)
         {
             tocadoOption(1);
         }

@@ -24,7 +24,7 @@ public class LibroMovilScript : MonoBehaviour
     /// <summary>
     /// Pictures per slot; levels other than 3, 4 and 5 keep this value of 10.
     /// </summary>
-    int numImges = 10;
+    int numImagenes = 10;
     public CartelaInfoScript cartela;
     Sprite[] cargadas = new Sprite[5];
 
@@ -35,13 +35,13 @@ public class LibroMovilScript : MonoBehaviour
         switch (GameState.Instance.ActiveUserLevel)
         {
             case 3:
-                numImges = 10;
+                numImagenes = 10;
                 break;
             case 4:
-                numImges = 19;
+                numImagenes = 19;
                 break;
             case 5:
-                numImges = 15;
+                numImagenes = 15;
                 break;
         }
         titulo.text = GameState.Instance.ActiveUserLevel.ToString();
@@ -60,8 +60,8 @@ public class LibroMovilScript : MonoBehaviour
         {
             case 1:
                 index1++;
-                // Wraps past the last picture back to 1; with numImges = 19, index 20 becomes 1.
-                if(index1 >= numImges + 1)
+                // Wraps past the last picture back to 1; with numImagenes = 19, index 20 becomes 1.
+                if(index1 >= numImagenes + 1)
                 {
                     index1 = 1;
                 }
@@ -69,7 +69,7 @@ public class LibroMovilScript : MonoBehaviour
                 break;
             case 2:
                 index2++;
-                if (index2 >= numImges + 1)
+                if (index2 >= numImagenes + 1)
                 {
                     index2 = 1;
                 }
@@ -77,7 +77,7 @@ public class LibroMovilScript : MonoBehaviour
                 break;
             case 3:
                 index3++;
-                if (index3 >= numImges + 1)
+                if (index3 >= numImagenes + 1)
                 {
                     index3 = 1;
                 }
@@ -85,7 +85,7 @@ public class LibroMovilScript : MonoBehaviour
                 break;
             case 4:
                 index4++;
-                if (index4 >= numImges + 1)
+                if (index4 >= numImagenes + 1)
                 {
                     index4 = 1;
                 }
@@ -93,7 +93,7 @@ public class LibroMovilScript : MonoBehaviour
                 break;
             case 5:
                 index5++;
-                if (index5 >= numImges + 1)
+                if (index5 >= numImagenes + 1)
                 {
                     index5 = 1;
                 }
@@ -168,7 +168,7 @@ public class LibroMovilScript : MonoBehaviour
                 // Stepping below 1 wraps to the last picture, the mirror of upBtn.
                 if (index1 <= 0)
                 {
-                    index1 = numImges;
+                    index1 = numImagenes;
                 }
                 loadImage(num, index1);
                 break;
@@ -176,7 +176,7 @@ public class LibroMovilScript : MonoBehaviour
                 index2--;
                 if (index2 <= 0)
                 {
-                    index2 = numImges;
+                    index2 = numImagenes;
                 }
                 loadImage(num, index2);
                 break;
@@ -184,7 +184,7 @@ public class LibroMovilScript : MonoBehaviour
                 index3--;
                 if (index3 <= 0)
                 {
-                    index3 = numImges;
+                    index3 = numImagenes;
                 }
                 loadImage(num, index3);
                 break;
@@ -192,7 +192,7 @@ public class LibroMovilScript : MonoBehaviour
                 index4--;
                 if (index4 <= 0)
                 {
-                    index4 = numImges;
+                    index4 = numImagenes;
                 }
                 loadImage(num, index4);
                 break;
@@ -200,7 +200,7 @@ public class LibroMovilScript : MonoBehaviour
                 index5--;
                 if (index5 <= 0)
                 {
-                    index5 = numImges;
+                    index5 = numImagenes;
                 }
                 loadImage(num, index5);
                 break;

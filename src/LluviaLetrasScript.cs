@@ -51,7 +51,7 @@ public class LluviaLetrasScript : MonoBehaviour
     /// <summary>
     /// Hits needed to clear the current round, drawn anew each round.
     /// </summary>
-    int numAcuertos;
+    int numAciertos;
 
      // RECONOCE Mayysuculas y MINUSCULAS
     public bool isMay = true;
@@ -185,16 +185,16 @@ public CartelaInfoScript cartela;
         aciertos=0;
         deleteAllBubbles();
         // Integer Range excludes the top, so 2 to 4 matching bubbles.
-        numAcuertos = UnityEngine.Random.Range(2, 5);
+        numAciertos = UnityEngine.Random.Range(2, 5);
 
-        Debug.Log("numAcuertos: " + numAcuertos);
+        Debug.Log("numAciertos: " + numAciertos);
         //GENERAR 1 BURBUJA ENTRE 2-4 VECES
         if (index == 0 && GameState.Instance.ActiveUserLevel > 1)
         {
              letraAmostrarMin.GetComponent<Text>().text = listaEjercicio[index].ToString().ToLower();
              letraAmostrarMay.GetComponent<Text>().text = listaEjercicio[index].ToString().ToUpper();
 
-            for(int i = 0; i < numAcuertos; i++)
+            for(int i = 0; i < numAciertos; i++)
             {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
@@ -246,7 +246,7 @@ public CartelaInfoScript cartela;
              letraAmostrarMay.GetComponent<Text>().text = abcdario[index].ToString().ToUpper();
 
             //GENERAR ENTRE 2-4 BURBUJAS DE LA LETRA
-            for(int i = 0; i < numAcuertos; i++)
+            for(int i = 0; i < numAciertos; i++)
             {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
@@ -307,10 +307,10 @@ public CartelaInfoScript cartela;
         {  
             if (letraBub.Equals(listaEjercicio[index].ToString()))
             {
-                // NUMERO ACUERTOS ESTA EN EL METODO showNewTarget
+                // NUMERO ACIERTOS ESTA EN EL METODO showNewTarget
                 {
                     aciertos++;
-                    if(aciertos == numAcuertos)
+                    if(aciertos == numAciertos)
                     {
                         index++;
                         // Round 5 completed ends the game; the bar is set to full and the rocket
@@ -334,10 +334,10 @@ public CartelaInfoScript cartela;
         // After the fifth round the game is over: a bubble left on screen matches nothing.
         if (index < 5 && letraBub.Equals(abcdario[index].ToString()))
         {
-            // NUMERO ACUERTOS ESTA EN EL METODO showNewTarget
+            // NUMERO ACIERTOS ESTA EN EL METODO showNewTarget
             {
                 aciertos++;
-                if(aciertos == numAcuertos)
+                if(aciertos == numAciertos)
                 {
                     index++;
                     if(index == 5)

@@ -18,7 +18,7 @@ public class SonidosDiferentesScript : MonoBehaviour {
 	public Text enhorabuena;
 
 	private string[] abcdario;
-	private int [] order1;
+	private int [] orden;
 	private int index;
 	private int aciertos;
 	private int numPantallas;
@@ -88,22 +88,22 @@ public class SonidosDiferentesScript : MonoBehaviour {
 
 		// Default round-to-picture numbering for levels without a case below; the shuffled array
 		// picks which numbered picture set each round loads.
-		order1 = new int [] {1,2,3,4,5};
+		orden = new int [] {1,2,3,4,5};
 
 		switch (GameState.Instance.ActiveUserLevel)
 		{
 			case 1:
-			order1 = new int [] {1,2,3,4,5,6};
+			orden = new int [] {1,2,3,4,5,6};
 			break;
 
 			case 2:
-			order1 = new int [] {1,2,3,4,5,6,7};
+			orden = new int [] {1,2,3,4,5,6,7};
 			break;
 
 			case 4:
 			// Levels 4 to 6 repeat value 1, so two of the five rounds can load the same picture
 			// set.
-			order1 = new int [] {1,2,1,4,3};
+			orden = new int [] {1,2,1,4,3};
 			foreach(GameObject g in letrasArrastrables)
 			{
 				g.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().transform.localPosition = new Vector3
@@ -116,7 +116,7 @@ public class SonidosDiferentesScript : MonoBehaviour {
 			break;
 
 			case 5:
-			order1 = new int [] {1,2,1,4,3};
+			orden = new int [] {1,2,1,4,3};
 			foreach(GameObject g in letrasArrastrables)
 			{
 				g.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().transform.localPosition = new Vector3
@@ -129,7 +129,7 @@ public class SonidosDiferentesScript : MonoBehaviour {
 			break;
 
 			case 6:
-			order1 = new int [] {1,2,1,4,3};
+			orden = new int [] {1,2,1,4,3};
 			foreach(GameObject g in letrasArrastrables)
 			{
 				g.GetComponentInChildren<Text>().gameObject.GetComponent<RectTransform>().transform.localPosition = new Vector3
@@ -144,12 +144,12 @@ public class SonidosDiferentesScript : MonoBehaviour {
 
 		// Fisher-Yates shuffle: Random.Range with int arguments excludes the upper bound, so r
 		// runs from t to Length-1 and every order is equally likely.
-		for (int t = 0; t < order1.Length; t++)
+		for (int t = 0; t < orden.Length; t++)
 		{
-			int tmp = order1[t];
-			int r = Random.Range(t, order1.Length);
-			order1[t] = order1[r];
-			order1[r] = tmp;
+			int tmp = orden[t];
+			int r = Random.Range(t, orden.Length);
+			orden[t] = orden[r];
+			orden[r] = tmp;
 		}
 
 		StartCoroutine(showNewTarget(false));
@@ -273,7 +273,7 @@ public class SonidosDiferentesScript : MonoBehaviour {
 		// "ca3"; letraControl keeps the bare sound that the dragged card text must equal.
 		for(int  i = 0; i < placeholdersImages.Count; i++)
 		{
-			placeholdersImages[i].GetComponent<ImagenSonidosDiferentesScript>().letra = abcdarioRandom[i] + order1[index].ToString();
+			placeholdersImages[i].GetComponent<ImagenSonidosDiferentesScript>().letra = abcdarioRandom[i] + orden[index].ToString();
 
 			placeholdersImages[i].GetComponent<ImagenSonidosDiferentesScript>().letraControl = abcdarioRandom[i];
 			
@@ -372,9 +372,9 @@ public class SonidosDiferentesScript : MonoBehaviour {
 		float rightedge = rt.anchoredPosition.x + rect.width/2;
 
 		float topEdge = rt.anchoredPosition.y + rect.height / 2;
-		float bottomEade = rt.anchoredPosition.y - rect.height / 2;
+		float bottomEdge = rt.anchoredPosition.y - rect.height / 2;
 
-		if( point.x >= leftedge && point.x <=  rightedge && point.y >= bottomEade && point.y <= topEdge)
+		if( point.x >= leftedge && point.x <=  rightedge && point.y >= bottomEdge && point.y <= topEdge)
 			return true;
 
 		return false;

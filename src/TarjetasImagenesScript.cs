@@ -60,7 +60,7 @@ public class TarjetasImagenesScript : MonoBehaviour
     /// </summary>
     private int imageCounter = 0;
 
-    private string pathSeleccionad0 = "";
+    private string pathSeleccionado = "";
 
     // Start is called before the first frame update
     void Start()
@@ -141,7 +141,7 @@ public class TarjetasImagenesScript : MonoBehaviour
             Imagenes imagenEdit = tocada.GetComponent<TarjetasImagenesPrefabScript>().dataImage;
             editingImage = imagenEdit;
             editingImageBool = true;
-            pathSeleccionad0 = "";
+            pathSeleccionado = "";
             panelAnytadir.SetActive(true);
             nombreFoto.text = imagenEdit.nombre;
             // An empty path means the picture has text only, so the hint text is shown instead.
@@ -163,7 +163,7 @@ public class TarjetasImagenesScript : MonoBehaviour
     {
         // Clearing the path matters: salirGuardar treats an empty path as no new picture chosen.
         editingImageBool = false;
-        pathSeleccionad0 = "";
+        pathSeleccionado = "";
         nombreFoto.text = "";
         imgSeleccionada.sprite = placeholderSprite;
         imgSeleccionada.SetNativeSize();
@@ -183,8 +183,8 @@ public class TarjetasImagenesScript : MonoBehaviour
 
         // A cancelled dialog returns before this, keeping any earlier choice.
         txtpanel.gameObject.SetActive(false);
-        pathSeleccionad0 = selectedFiles[0];
-        loadImage(pathSeleccionad0);
+        pathSeleccionado = selectedFiles[0];
+        loadImage(pathSeleccionado);
     }
 
     public void salirGuardar()
@@ -195,7 +195,7 @@ public class TarjetasImagenesScript : MonoBehaviour
         newIm.nombre = nombreFoto.text;
         if (!editingImageBool)
         {
-            if(pathSeleccionad0.Length < 1)
+            if(pathSeleccionado.Length < 1)
             {
                 newIm.path = "";
             }
@@ -203,21 +203,21 @@ public class TarjetasImagenesScript : MonoBehaviour
             {
                 // Copies the file into persistent data under its file name, overwriting any
                 // earlier file of the same name; both entries then share that path.
-                File.Copy(pathSeleccionad0, Application.persistentDataPath + "/" + pathSeleccionad0.Split(Path.DirectorySeparatorChar)[pathSeleccionad0.Split(Path.DirectorySeparatorChar).Length - 1], true);
-                newIm.path = Application.persistentDataPath + "/" + pathSeleccionad0.Split(Path.DirectorySeparatorChar)[pathSeleccionad0.Split(Path.DirectorySeparatorChar).Length - 1];
+                File.Copy(pathSeleccionado, Application.persistentDataPath + "/" + pathSeleccionado.Split(Path.DirectorySeparatorChar)[pathSeleccionado.Split(Path.DirectorySeparatorChar).Length - 1], true);
+                newIm.path = Application.persistentDataPath + "/" + pathSeleccionado.Split(Path.DirectorySeparatorChar)[pathSeleccionado.Split(Path.DirectorySeparatorChar).Length - 1];
             }
         }
         else
         {
-            if(pathSeleccionad0.Length < 1)
+            if(pathSeleccionado.Length < 1)
             {
                 // Without a newly chosen file the edit keeps the old picture path.
                 newIm.path = editingImage.path;
             }
             else
             {
-                File.Copy(pathSeleccionad0, Application.persistentDataPath + "/" + pathSeleccionad0.Split(Path.DirectorySeparatorChar)[pathSeleccionad0.Split(Path.DirectorySeparatorChar).Length - 1], true);
-                newIm.path = Application.persistentDataPath + "/" + pathSeleccionad0.Split(Path.DirectorySeparatorChar)[pathSeleccionad0.Split(Path.DirectorySeparatorChar).Length - 1];
+                File.Copy(pathSeleccionado, Application.persistentDataPath + "/" + pathSeleccionado.Split(Path.DirectorySeparatorChar)[pathSeleccionado.Split(Path.DirectorySeparatorChar).Length - 1], true);
+                newIm.path = Application.persistentDataPath + "/" + pathSeleccionado.Split(Path.DirectorySeparatorChar)[pathSeleccionado.Split(Path.DirectorySeparatorChar).Length - 1];
             }
             // Removes by reference, so editingImage must be the same object that is in the list.
             imagenes.imagenes.Remove(editingImage);            

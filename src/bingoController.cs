@@ -405,14 +405,14 @@ public class bingoController : MonoBehaviour
         }//Vocales
         // Clips are found by name, so the Ñ display is turned back into "NY". A letter with no
         // matching clip plays nothing.
-        string tester2 = letraMay.text;
-        if (tester2.Equals("Ñ"))
+        string nombreClip = letraMay.text;
+        if (nombreClip.Equals("Ñ"))
         {
-            tester2 = "NY";
+            nombreClip = "NY";
         }
         foreach (AudioClip ac in sonidos)
         {
-            if (ac.name.Equals(tester2))
+            if (ac.name.Equals(nombreClip))
             {
                 GetComponent<AudioSource>().clip = ac;
                 GetComponent<AudioSource>().Play();

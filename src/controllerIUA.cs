@@ -421,7 +421,7 @@ public class controllerIUA : MonoBehaviour
         diapositiva1.SetActive(true);
 
     }
-    public IEnumerator desactirvarDiap1()
+    public IEnumerator desactivarDiap1()
     {
         // The outgoing page stays active for 0.6 s so it is still there while the incoming page is
         // drawn over it. This is shorter than the 0.9 s input lock in unblock, so a page is always
@@ -438,7 +438,7 @@ public class controllerIUA : MonoBehaviour
 
 
     }
-    public IEnumerator desactirvarDiap2()
+    public IEnumerator desactivarDiap2()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva2.SetActive(false);
@@ -450,7 +450,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva3.SetActive(true);
     }
-    public IEnumerator desactirvarDiap3()
+    public IEnumerator desactivarDiap3()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva3.SetActive(false);
@@ -464,7 +464,7 @@ public class controllerIUA : MonoBehaviour
         diapositiva4.SetActive(true);
         
     }
-    public IEnumerator desactirvarDiap4()
+    public IEnumerator desactivarDiap4()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva4.SetActive(false);
@@ -478,7 +478,7 @@ public class controllerIUA : MonoBehaviour
         diapositiva5.SetActive(true);
     }
 
-    public IEnumerator desactirvarDiap5()
+    public IEnumerator desactivarDiap5()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva5.SetActive(false);
@@ -491,7 +491,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva6.SetActive(true);
     }
-    public IEnumerator desactirvarDiap6()
+    public IEnumerator desactivarDiap6()
     {
         // The trigger is set before the wait, so the dog's page-change transition can run while
         // the page is still visible.
@@ -507,7 +507,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva7.SetActive(true);
     }
-    public IEnumerator desactirvarDiap7()
+    public IEnumerator desactivarDiap7()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva7.SetActive(false);
@@ -520,7 +520,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva8.SetActive(true);
     }
-    public IEnumerator desactirvarDiap8()
+    public IEnumerator desactivarDiap8()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva8.SetActive(false);
@@ -532,7 +532,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva9.SetActive(true);
     }
-    public IEnumerator desactirvarDiap9()
+    public IEnumerator desactivarDiap9()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva9.SetActive(false);
@@ -545,7 +545,7 @@ public class controllerIUA : MonoBehaviour
         yield return new WaitForSeconds(0);
         diapositiva10.SetActive(true);
     }
-    public IEnumerator desactirvarDiap10()
+    public IEnumerator desactivarDiap10()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva10.SetActive(false);
@@ -558,7 +558,7 @@ public class controllerIUA : MonoBehaviour
         diapositiva11.SetActive(true);
     }
 
-    public IEnumerator desactirvarDiap11()
+    public IEnumerator desactivarDiap11()
     {
         yield return new WaitForSeconds(0.6f);
         diapositiva11.SetActive(false);
@@ -1495,7 +1495,7 @@ public class controllerIUA : MonoBehaviour
             // Pushed behind first, so the page can keep rendering during the 0.6 s delay without
             // covering the new page.
             diapositiva1.transform.SetSiblingIndex(5);
-            StartCoroutine(desactirvarDiap1());
+            StartCoroutine(desactivarDiap1());
 
             StopCoroutine(parpadeoPerro());
             StopCoroutine(parpadeoGato());
@@ -1549,7 +1549,7 @@ public class controllerIUA : MonoBehaviour
         else //DESACTIVAR DIAPOSITIVA 2
         {
             diapositiva2.transform.SetSiblingIndex(5);
-            StartCoroutine(desactirvarDiap2());
+            StartCoroutine(desactivarDiap2());
             StopCoroutine(parpadeoGatoDiap2());
             StopCoroutine(parpadeo2PerroDiap2());
             StopCoroutine(parpadeo1PerroDiap2());
@@ -1584,7 +1584,7 @@ public class controllerIUA : MonoBehaviour
         else //DESACTIVAR DIAPOSITIVA 3
         {
             diapositiva3.transform.SetSiblingIndex(5);
-            StartCoroutine(desactirvarDiap3());
+            StartCoroutine(desactivarDiap3());
 
 
             StopCoroutine(parpadeoGatoDiapositiva3());
@@ -1653,7 +1653,7 @@ public class controllerIUA : MonoBehaviour
             animSol.SetTrigger("cambiarpagina");
             anochecer = false;
 
-            StartCoroutine(desactirvarDiap4());
+            StartCoroutine(desactivarDiap4());
 
                                        
             StopCoroutine(parpadeoGatoDiapositiva4());
@@ -1683,7 +1683,7 @@ public class controllerIUA : MonoBehaviour
             animaldeano1.SetBool("aldeano", false);
             animaldeano2.SetBool("aldeano", false);
             
-            StartCoroutine(desactirvarDiap5());
+            StartCoroutine(desactivarDiap5());
             StopCoroutine(ParpadeoPaco1());
             StopCoroutine(parpadeoGatoDiapositiva5());
             StopCoroutine(parpadeo2PerroDiapositiva5());
@@ -1716,7 +1716,7 @@ public class controllerIUA : MonoBehaviour
             animAldeano6.SetBool("aldeanos", false);
             aldeanos6 = false;
 
-            StartCoroutine(desactirvarDiap6());
+            StartCoroutine(desactivarDiap6());
             StopCoroutine(parpadeoGatoDiapositiva6());
             StopCoroutine(parpadeo2PerroDiapositiva6());
         }
@@ -1743,7 +1743,7 @@ public class controllerIUA : MonoBehaviour
             animAldeano7.SetBool("aldeanos", false);
             Aldeano7 = false;
 
-            StartCoroutine(desactirvarDiap7());
+            StartCoroutine(desactivarDiap7());
             StopCoroutine(parpadeoGatoDiapositiva7());
             StopCoroutine(parpadeo2PerroDiapositiva7());
         }
@@ -1765,7 +1765,7 @@ public class controllerIUA : MonoBehaviour
             animAldeano8.SetBool("aldeanos", false);
             aldeanos8 = false;
 
-            StartCoroutine(desactirvarDiap8());
+            StartCoroutine(desactivarDiap8());
             StopCoroutine(parpadeoGatoDiapositiva8());
             StopCoroutine(parpadeo2PerroDiapositiva8());
         }
@@ -1796,7 +1796,7 @@ public class controllerIUA : MonoBehaviour
             animTrenza.SetBool("trenza", false);
             trenza = false;
 
-            StartCoroutine(desactirvarDiap9());
+            StartCoroutine(desactivarDiap9());
             StopCoroutine(parpadeoGatoDiapositiva9());
         }
         if (diapositiva == 10) // ACTIVAR DIAPOSITIVA 10
@@ -1830,7 +1830,7 @@ public class controllerIUA : MonoBehaviour
             animCartel10.SetBool("cartel", false);
             cartel10 = false;
 
-            StartCoroutine(desactirvarDiap10());
+            StartCoroutine(desactivarDiap10());
             StopCoroutine(parpadeoGatoDiapositiva10());
         }
         if (diapositiva == 11) // ACTIVAR DIAPOSITIVA 11
@@ -1863,7 +1863,7 @@ public class controllerIUA : MonoBehaviour
             perro11 = false;
 
 
-            StartCoroutine(desactirvarDiap11());
+            StartCoroutine(desactivarDiap11());
             StopCoroutine(parpadeoGatoDiapositiva11());
             StopCoroutine(parpadeo2PerroDiapositiva11());
         }
@@ -2368,17 +2368,17 @@ public class controllerIUA : MonoBehaviour
     }
     public void Ojos()
     {
-        // One-shot button. Presses are ignored until caraAledanos resets everything after 1.05 s.
+        // One-shot button. Presses are ignored until caraAldeanos resets everything after 1.05 s.
         if (ojos == false)
         {
             Diap5Boton1.sprite = aldeanoOn;
             animOjos.SetBool("ojos", true);
             sorpresaAldeano.SetBool("aldeano", true);
             ojos = true;
-            StartCoroutine(caraAledanos());
+            StartCoroutine(caraAldeanos());
         }
     }
-    public IEnumerator caraAledanos()
+    public IEnumerator caraAldeanos()
     {
         yield return new WaitForSeconds(1.05f);
         Diap5Boton1.sprite = aldeanoOff;

@@ -26,7 +26,7 @@ namespace FreeDraw {
 		public GameObject ultimoPunto;
 		public GameObject info;
 
-		private bool fistTime = true;
+		private bool firstTime = true;
 
 		private GameObject mygameobject;
 		private int trazoId;
@@ -72,9 +72,9 @@ namespace FreeDraw {
 
 		private bool start = false;
 
-		private int nuemroTrazos;
+		private int numeroTrazos;
 		private int trazoNum = 0;
-		private bool oderrSpecial = false;
+		private bool orderSpecial = false;
 
 		private GameObject animacionGameObject;
 		private bool stateLastPoint;
@@ -87,7 +87,7 @@ namespace FreeDraw {
 
 			Debug.Log("Start " + GameState.Instance.IsFirstTimeSpec.ToString());
 
-			fistTime = true;
+			firstTime = true;
 			if (GameState.Instance.IsFirstTimeSpec == true) {
 				Debug.Log("MOSTRAMOS CARTELA");
 				cartela.showCartelaCartela();
@@ -105,9 +105,9 @@ namespace FreeDraw {
 		}
 
 		public void hideCartela() {
-			if (fistTime == true) {
+			if (firstTime == true) {
 				UnityEngine.Debug.Log("EMPEZAMOS");
-				fistTime = false;
+				firstTime = false;
 				estaBien = true;
 				title.text = GameState.Instance.ActiveUserLevel.ToString();
 				Drawable.Pen_Width = 7;
@@ -171,10 +171,10 @@ namespace FreeDraw {
 
 			// ActiveUserIndex is 1-based, so index 0 here is the first letter; a level outside
 			// 1..5 leaves usoTrazos at its inspector value.
-			nuemroTrazos = usoTrazos.Trazos[GameState.Instance.ActiveUserIndex - 1].lineaDeTrazos.Count;
-			Debug.Log("nuemroTrazos: " + nuemroTrazos);
+			numeroTrazos = usoTrazos.Trazos[GameState.Instance.ActiveUserIndex - 1].lineaDeTrazos.Count;
+			Debug.Log("numeroTrazos: " + numeroTrazos);
 			listaTrazos = new List<TrazoObjectScript>();
-			for (int i = 0; i < nuemroTrazos; i++) {
+			for (int i = 0; i < numeroTrazos; i++) {
 				// Each stroke is a component on this same object, which is what activatePoints
 				// later finds through GetComponents.
 				TrazoObjectScript tr = gameObject.AddComponent<TrazoObjectScript>();
@@ -188,10 +188,10 @@ namespace FreeDraw {
 		}
 
 		private IEnumerator activatePoints() {
-			Debug.Log("trazoNum: " + trazoNum + ", listaTrazos.Count: " + nuemroTrazos);
+			Debug.Log("trazoNum: " + trazoNum + ", listaTrazos.Count: " + numeroTrazos);
 			// Once trazoNum reaches the stroke count nothing is loaded, so a finished letter keeps
 			// the last order image.
-			if (trazoNum < nuemroTrazos) {
+			if (trazoNum < numeroTrazos) {
 				TrazoObjectScript[] ts1 = gameObject.GetComponents<TrazoObjectScript>();
 
 
@@ -219,13 +219,13 @@ namespace FreeDraw {
 							ordenImage.color = new Color(1f, 1f, 1f, 1f);
 							ordenImage.transform.localScale = new Vector3(100, 100, 1);
 
-							// The oderrSpecial flag makes this 139 unit shift (147 minus 8) apply
+							// The orderSpecial flag makes this 139 unit shift (147 minus 8) apply
 							// once per scene, since this callback runs again for each stroke.
-							if (oderrSpecial == false && GameState.Instance.ActiveUserLevel == 4
+							if (orderSpecial == false && GameState.Instance.ActiveUserLevel == 4
 								&& (GameState.Instance.ActiveUserIndex == 2
 									|| GameState.Instance.ActiveUserIndex == 4)) {
 								ordenImage.transform.localPosition = new Vector3(ordenImage.transform.localPosition.x - 147f + 8, ordenImage.transform.localPosition.y, 1);
-								oderrSpecial = true;
+								orderSpecial = true;
 							}
 						} else {
 							Debug.Log("*** ATENCION!!! Error cargando la textura: " + path);
@@ -347,7 +347,7 @@ namespace FreeDraw {
 		}
 
 		public void cloaseInfo() {
-			if (fistTime == true) {
+			if (firstTime == true) {
 				return;
 			}
 
@@ -444,7 +444,7 @@ namespace FreeDraw {
 			}
 		}
 		
-		private IEnumerator showExito(bool estaBNien) {
+		private IEnumerator showExito(bool estaBien) {
 			exito.SetActive(true);
 			exito.transform.SetAsLastSibling();
 
@@ -498,7 +498,7 @@ namespace FreeDraw {
 						}
 
 						int pos = -1;
-						int aux1 = 0;
+						int indice = 0;
 						foreach (TrazoObjectScript tsc in listaTrazos) {
 							if (tsc.checkEndPoint(touchPosition) && tsc.painting) {
 								readWriteEnabledImageToDrawOn.GetComponent<BoxCollider2D>().enabled = false;
@@ -509,7 +509,7 @@ namespace FreeDraw {
 								tsc.elimiaEsteTrazo();
 								// The finished stroke is removed after the loop, because removing
 								// it during foreach would throw.
-								pos = aux1;
+								pos = indice;
 
 								// Reaching an end point completes the stroke either way; isCorrect
 								// decides between advancing to the next stroke and restarting the
@@ -534,7 +534,7 @@ namespace FreeDraw {
 									tsc.checkPassPoint(touchPosition);
 								}
 							}
-							aux1++;
+							indice++;
 						}
 
 						if (pos > -1) {
@@ -566,14 +566,14 @@ namespace FreeDraw {
 						}
 
 						int pos = -1;
-						int aux1 = 0;
+						int indice = 0;
 						foreach (TrazoObjectScript tsc in listaTrazos) {
 							if (tsc.checkEndPoint(touchPosition) && tsc.painting) {
 								trazoId = -1;
 								ultimoPunto.SetActive(false);
 								tsc.painting = false;
 								tsc.elimiaEsteTrazo();
-								pos = aux1;
+								pos = indice;
 
 								if (tsc.isCorrect) {
 									particulas.transform.localPosition = new Vector3(touchPosition.x, touchPosition.y, 0);
@@ -596,7 +596,7 @@ namespace FreeDraw {
 									ultimoPunto.SetActive(true);
 								}
 							}
-							aux1++;
+							indice++;
 						}
 						if (pos > -1) {
 							listaTrazos.RemoveAt(pos);
