@@ -184,7 +184,6 @@ public class CreateFichaScript : MonoBehaviour
                                             BaseFont.IDENTITY_H,
                                             BaseFont.EMBEDDED);
 
-            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.Black);
             Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.Black);
 
 
@@ -342,7 +341,6 @@ public class CreateFichaScript : MonoBehaviour
 
             bfAux = BaseFont.CreateFont(fontPath, BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
 
-            Font fontAux = new Font(bfAux, 30, Font.NORMAL, BaseColor.Black);
 
             Font fontAux2 = new Font(bfAux2, 34, Font.NORMAL, BaseColor.Black);
 

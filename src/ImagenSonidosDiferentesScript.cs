@@ -51,7 +51,7 @@ public class ImagenSonidosDiferentesScript : MonoBehaviour
         // C A R G A R    I M A G E N    D E    L A     L E T R A    U T I L I Z A D A
         string path = GameState.Instance.ResourcesPath +  "/" + GameState.Instance.ActiveUserLevel + "/nombresSonidos/" + letra + ".jpg";
         // The picture loads in its own coroutine, so the sound may be ready before or after it.
-        StartCoroutine(UtilitisScript.LoadTexture(path, (System.Action<Texture2D>)(_SpriteTexture =>
+        StartCoroutine(UtilitisScript.LoadTexture(path, _SpriteTexture =>
         {
             // CREAR EL SPRITE CON LA TEXTURA CARGADA
             if (_SpriteTexture != null)
@@ -64,7 +64,7 @@ public class ImagenSonidosDiferentesScript : MonoBehaviour
             {
                 Debug.Log("*** ATENCION!!! Error cargando la textura: " + path);
             }
-        })));
+        }));
 
 
         //PROGRAMAR SONIDO

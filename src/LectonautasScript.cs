@@ -208,7 +208,6 @@ public class LectonautasScript : MonoBehaviour {
 
     void Update()
     {
-        var level = GameState.Instance.ActiveUserLevel;
 
       
     }
@@ -399,8 +398,7 @@ public class LectonautasScript : MonoBehaviour {
             // Scales -1..1 to Int16 with truncation, so 0.5 gives 16383 and 1.0 gives 32767. Each
             // sample takes two bytes, so 3 s of mono is 264600 bytes.
             intData[i] = (short)(samples[i] * rescaleFactor);
-            Byte[] byteArr = new Byte[2];
-            byteArr = BitConverter.GetBytes(intData[i]);
+            Byte[] byteArr = BitConverter.GetBytes(intData[i]);
             byteArr.CopyTo(bytesData, i * 2);
 
         

@@ -191,14 +191,14 @@ public CartelaInfoScript cartela;
         //GENERAR 1 BURBUJA ENTRE 2-4 VECES
         if (index == 0 && GameState.Instance.ActiveUserLevel > 1)
         {
-             letraAmostrarMin.GetComponent<Text>().text = listaEjercicio[index].ToString().ToLower();
-             letraAmostrarMay.GetComponent<Text>().text = listaEjercicio[index].ToString().ToUpper();
+             letraAmostrarMin.GetComponent<Text>().text = listaEjercicio[index].ToLower();
+             letraAmostrarMay.GetComponent<Text>().text = listaEjercicio[index].ToUpper();
 
             for(int i = 0; i < numAciertos; i++)
             {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
-                icon.GetComponent<BurbujaBanyoScript>().letra = listaEjercicio[index].ToString();
+                icon.GetComponent<BurbujaBanyoScript>().letra = listaEjercicio[index];
                 icon.GetComponent<BurbujaBanyoScript>().updateLetra();
                 icon.transform.SetParent(parentBolas.transform, true);
                 icon.transform.localScale = Vector3.one; // localscale changes with canvas ¿?
@@ -235,22 +235,22 @@ public CartelaInfoScript cartela;
                     // decoys come only from its first abcdario.Length entries.
                     ale = UnityEngine.Random.Range(0, abcdario.Length);
                 } while(ale == index);
-                icon.GetComponent<BurbujaBanyoScript>().letra = listaEjercicio[ale].ToString();
+                icon.GetComponent<BurbujaBanyoScript>().letra = listaEjercicio[ale];
                 icon.GetComponent<BurbujaBanyoScript>().updateLetra();
                 icon.SetActive(true);
             }
         }
         else
         {
-             letraAmostrarMin.GetComponent<Text>().text = abcdario[index].ToString().ToLower();
-             letraAmostrarMay.GetComponent<Text>().text = abcdario[index].ToString().ToUpper();
+             letraAmostrarMin.GetComponent<Text>().text = abcdario[index].ToLower();
+             letraAmostrarMay.GetComponent<Text>().text = abcdario[index].ToUpper();
 
             //GENERAR ENTRE 2-4 BURBUJAS DE LA LETRA
             for(int i = 0; i < numAciertos; i++)
             {
                 GameObject icon = Instantiate(burbujaPrefab);
                 icon.GetComponent<BurbujaBanyoScript>().parent = this;
-                icon.GetComponent<BurbujaBanyoScript>().letra = abcdario[index].ToString();
+                icon.GetComponent<BurbujaBanyoScript>().letra = abcdario[index];
                 icon.GetComponent<BurbujaBanyoScript>().updateLetra();
                 icon.transform.SetParent(parentBolas.transform, true);
                 icon.transform.localScale = Vector3.one;
@@ -289,7 +289,7 @@ public CartelaInfoScript cartela;
                     // round's letter when abcdario has no duplicates.
                     ale = UnityEngine.Random.Range(0, abcdario.Length);
                 } while(ale == index);
-                icon.GetComponent<BurbujaBanyoScript>().letra = abcdario[ale].ToString();
+                icon.GetComponent<BurbujaBanyoScript>().letra = abcdario[ale];
                 icon.GetComponent<BurbujaBanyoScript>().updateLetra();
                 icon.SetActive(true);
             }
@@ -305,7 +305,7 @@ public CartelaInfoScript cartela;
         // Must use the same rule as showNewTarget so the target checked is the one shown.
         if (index == 0 && GameState.Instance.ActiveUserLevel > 1)
         {  
-            if (letraBub.Equals(listaEjercicio[index].ToString()))
+            if (letraBub.Equals(listaEjercicio[index]))
             {
                 // NUMERO ACIERTOS ESTA EN EL METODO showNewTarget
                 {
@@ -332,7 +332,7 @@ public CartelaInfoScript cartela;
             return false;
         }
         // After the fifth round the game is over: a bubble left on screen matches nothing.
-        if (index < 5 && letraBub.Equals(abcdario[index].ToString()))
+        if (index < 5 && letraBub.Equals(abcdario[index]))
         {
             // NUMERO ACIERTOS ESTA EN EL METODO showNewTarget
             {

@@ -52,8 +52,6 @@ public class Maysuculas : MonoBehaviour
             tempLetra.transform.localScale = Vector3.one;
             // UTILICE SU COMPONENTE TEXT QUE SE ENCARGA DE MANEJAR LA LETRA Y PLANTE CADA ELEMENTO DEL ABECEDARIO
             tempLetra.GetComponentInChildren<Text>().text = l;
-            // The text is assigned twice; the second assignment changes nothing.
-            tempLetra.GetComponentInChildren<Text>().text = l;
 
 
             //PLANTEE EL SONIDO DE DICHA LETRA

@@ -212,7 +212,6 @@ public class SonidosDiferentesScript : MonoBehaviour {
 		}
 
 
-		abcdario = new string[5];
 		abcdario = temporal;
 
 	}

@@ -25,7 +25,6 @@ public class VisorFichaFicha : MonoBehaviour {
 		title.text = GameState.Instance.ActiveUserLevel.ToString();
 
         numItems = GameState.Instance.Indexes.Count;
-        numItems = GameState.Instance.Indexes.Count;
         Debug.Log("numItems: " + numItems);
         // If ActiveUserIndex is not in Indexes, localIndex stays 0 and the viewer opens on the
         // first worksheet.

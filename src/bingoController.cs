@@ -84,8 +84,6 @@ public class bingoController : MonoBehaviour
         botonVocales.sprite = vocalesDesactivado;
         botonAbc.sprite = ABCactivado;
 
-        bool alumno = GameState.Instance.IsAlumno;
-
         pintarBolas();
 
         iniciarJuego();
