@@ -408,7 +408,7 @@ public class TarjetasImagenesScript : MonoBehaviour
                 foreach(Imagenes iP in imagenesPage)
                 {
                     Paragraph paragraph = new Paragraph();
-                    paragraph.Alignment = 1;
+                    paragraph.Alignment = Element.ALIGN_CENTER;
 
 
                     //Dibuja las imagenes
@@ -464,7 +464,7 @@ public class TarjetasImagenesScript : MonoBehaviour
                     Phrase phrase = new Phrase(iP.nombre, font);
                     // The column is placed from fixed offsets per column and row, not from the
                     // card position above.
-                    column.SetSimpleColumn(phrase, 0, 0, 460 + (i * 785), 605 - (j * 275) - 265, 0, 1);
+                    column.SetSimpleColumn(phrase, 0, 0, 460 + (i * 785), 605 - (j * 275) - 265, 0, Element.ALIGN_CENTER);
                     column.Go();
 
                     pdfDoc.Add(paragraph);
@@ -524,7 +524,7 @@ public class TarjetasImagenesScript : MonoBehaviour
                 foreach (Imagenes iP in imagenesPage)
                 {
                     Paragraph paragraph = new Paragraph();
-                    paragraph.Alignment = 1;
+                    paragraph.Alignment = Element.ALIGN_CENTER;
 
 
                     //Dibuja las imagenes
@@ -582,9 +582,9 @@ public class TarjetasImagenesScript : MonoBehaviour
                         cell.UseVariableBorders = true;
                         cell.FixedHeight = 82f;
 
-                        cell.HorizontalAlignment = 1;
-                        cell.VerticalAlignment = 5;
-                        cell.Border = 0;
+                        cell.HorizontalAlignment = Element.ALIGN_CENTER;
+                        cell.VerticalAlignment = Element.ALIGN_MIDDLE;
+                        cell.Border = Rectangle.NO_BORDER;
                         // Only left and right borders are drawn, splitting the letters into
                         // separate boxes.
                         cell.BorderColorLeft = new BaseColor(244 / 255.0f, 74 / 255.0f, 48 / 255.0f, 1);
